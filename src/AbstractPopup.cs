@@ -1,0 +1,6 @@
+namespace Dordevel.UI
+{
+	public abstract class AbstractPopup : AbstractScreen
+	{
+	}
+}

@@ -1,0 +1,22 @@
+using System;
+using UnityEngine;
+
+namespace Dordevel
+{
+	public class FaderController : MonoBehaviour
+	{
+		[SerializeField]
+		private GameObject image;
+
+		public void FadeIn(Action onFaded)
+		{
+			image.SetActive(value: true);
+			onFaded();
+		}
+
+		public void FadeOut()
+		{
+			image.SetActive(value: false);
+		}
+	}
+}

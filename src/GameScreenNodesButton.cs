@@ -1,0 +1,46 @@
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+using UnityEngine.UI;
+
+namespace View
+{
+	public class GameScreenNodesButton : MonoBehaviour
+	{
+		[SerializeField]
+		private Button buttonPrefab;
+
+		private readonly List<Button> buttons = new List<Button>();
+
+		public void Init(LevelInfo levelInfo, Action<int> onClick, bool final = true)
+		{
+			buttons.ForEach((Button b) => UnityEngine.Object.Destroy(b.gameObject));
+			buttons.Clear();
+			for (int i = 0; i < levelInfo.Nodes.Length; i++)
+			{
+				LevelInfo.NodeInfo node = levelInfo.Nodes[i];
+				Button button = UnityEngine.Object.Instantiate(buttonPrefab);
+				button.transform.SetParent(base.transform);
+				button.GetComponent<Image>().sprite = node.Node.Icon;
+				button.GetComponentsInChildren<Text>()[0].text = node.Left.ToString();
+				button.interactable = node.Left > 0;
+				int index = i;
+				button.onClick.AddListener(delegate
+				{
+					onClick(index);
+				});
+				button.gameObject.SetActive(value: true);
+				buttons.Add(button);
+			}
+			if (final)
+			{
+				base.gameObject.SetActive(value: true);
+			}
+		}
+
+		public void Hide()
+		{
+			base.gameObject.SetActive(value: false);
+		}
+	}
+}

@@ -1,0 +1,12 @@
+using UnityEngine;
+
+namespace View
+{
+	public class HintButtonController : MonoBehaviour
+	{
+		public virtual void Init(LevelController levelController, LevelInfo levelInfo, GameScreenTutorController tutor)
+		{
+			base.gameObject.SetActive(!levelInfo.IsInGameEditorLevel && !levelController.IsLevelConnected);
+		}
+	}
+}

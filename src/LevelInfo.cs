@@ -1,0 +1,73 @@
+using System;
+using UnityEngine;
+
+public class LevelInfo : ScriptableObject
+{
+	[Serializable]
+	public class NodeInfo
+	{
+		public RollercoasterNode Node;
+
+		public int Count;
+
+		public int Left;
+	}
+
+	public class LevelSaveInfo
+	{
+		private readonly string key;
+
+		public LevelSaveInfo(string key)
+		{
+			this.key = key;
+		}
+
+		public int StarsCount
+		{
+			get => PlayerPrefs.GetInt(key);
+			set => PlayerPrefs.SetInt(key, value);
+		}
+
+		public bool IsCompleted => StarsCount > 0;
+	}
+
+	public string SceneName;
+
+	public NodeInfo[] Nodes;
+
+	public int[] Solution;
+
+	public bool ShowTutor;
+
+	public bool ShowUndoButton;
+
+	public bool ShowCameraTutor;
+
+	public bool IsInGameEditorLevel;
+
+	public ParkInfo ParkInfo;
+
+	public bool isFirstLevel => ParkInfo.IsFirstPark && ParkInfo.Levels[0] == this;
+
+	public LevelInfo NextLevel
+	{
+		get
+		{
+			int index = Array.IndexOf(ParkInfo.Levels, this) + 1;
+			return (index < ParkInfo.Levels.Length) ? ParkInfo.Levels[index] : null;
+		}
+	}
+
+	public void Reset()
+	{
+		foreach (NodeInfo node in Nodes)
+		{
+			node.Left = node.Count;
+		}
+	}
+
+	public LevelSaveInfo GetSaveInfo()
+	{
+		return new LevelSaveInfo("level_" + name);
+	}
+}

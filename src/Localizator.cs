@@ -1,0 +1,20 @@
+using System.Collections.Generic;
+using System.Linq;
+using UnityEngine;
+
+namespace Dordevel
+{
+	public static class Localizator
+	{
+		private static Dictionary<string, string> values;
+
+		public static string localized(string key)
+		{
+			if (values == null)
+			{
+				values = Resources.Load<TextAsset>("Localization").text.Split('\n').Select((string line) => line.Split('=', 2)).Where((string[] pair) => pair.Length == 2).ToDictionary((string[] pair) => pair[0].Trim(), (string[] pair) => pair[1].Trim());
+			}
+			return values.TryGetValue(key, out string value) ? value : key;
+		}
+	}
+}

@@ -1,0 +1,40 @@
+using System;
+using UnityEngine;
+using UnityEngine.UI;
+
+namespace Dordevel
+{
+	public class PopupController : MonoBehaviour
+	{
+		[SerializeField]
+		private Text message;
+
+		private Action onCancel;
+
+		private Action onOk;
+
+		public void Show(string message, Action onCancel = null, Action onOk = null)
+		{
+			this.message.text = message;
+			this.onCancel = onCancel;
+			this.onOk = onOk;
+			base.gameObject.SetActive(value: true);
+		}
+
+		public void Ok()
+		{
+			Close(onOk);
+		}
+
+		public void Cancel()
+		{
+			Close(onCancel);
+		}
+
+		private void Close(Action action)
+		{
+			base.gameObject.SetActive(value: false);
+			action?.Invoke();
+		}
+	}
+}

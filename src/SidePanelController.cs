@@ -1,0 +1,32 @@
+using System.Linq;
+using Dordevel;
+using Dordevel.UI;
+using UnityEngine;
+using UnityEngine.UI;
+
+public class SidePanelController : MonoBehaviour
+{
+	[SerializeField]
+	private Text stars;
+
+	[SerializeField]
+	private GameObject specialOfferButton;
+
+	public void Init(ParkInfo park)
+	{
+		stars.text = park.Levels.Sum((LevelInfo level) => level.GetSaveInfo().StarsCount) + "/" + park.Levels.Length * 3;
+		specialOfferButton.SetActive(!PlayerData.SpecialOfferIsBued);
+		SpecialOfferPopup.OnBuy = delegate
+		{
+			specialOfferButton.SetActive(value: false);
+		};
+	}
+
+	public void ShowSpecialOffer()
+	{
+		if (!PlayerData.SpecialOfferIsBued)
+		{
+			ScreenController.Show<SpecialOfferPopup>();
+		}
+	}
+}

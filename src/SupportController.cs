@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class SupportController : MonoBehaviour
+{
+	public void Place(Vector3 point)
+	{
+		base.transform.position = point;
+	}
+}
