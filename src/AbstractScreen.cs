@@ -6,12 +6,12 @@ namespace Dordevel.UI
 	{
 		public virtual void Show(params object[] args)
 		{
-			base.gameObject.SetActive(value: true);
+			gameObject.SetActive(true);
 		}
 
 		protected virtual void Hide()
 		{
-			base.gameObject.SetActive(value: false);
+			gameObject.SetActive(false);
 		}
 
 		internal void HideByController()

@@ -2,9 +2,6 @@ using UnityEngine;
 
 public class CameraController : MonoBehaviour
 {
-	[SerializeField]
-	private float turnSpeed = 0.2f;
-
 	private Transform target;
 
 	private Vector3 overviewPosition;
@@ -15,15 +12,15 @@ public class CameraController : MonoBehaviour
 	{
 		if (target == null)
 		{
-			overviewPosition = base.transform.position;
-			overviewRotation = base.transform.rotation;
+			overviewPosition = transform.position;
+			overviewRotation = transform.rotation;
 			target = head;
 		}
 		else
 		{
 			target = null;
-			base.transform.position = overviewPosition;
-			base.transform.rotation = overviewRotation;
+			transform.position = overviewPosition;
+			transform.rotation = overviewRotation;
 		}
 		return target != null;
 	}
@@ -32,9 +29,9 @@ public class CameraController : MonoBehaviour
 	{
 		if (target == null)
 		{
-			Quaternion turn = Quaternion.Euler(0f, delta.x * turnSpeed, 0f);
-			base.transform.position = turn * base.transform.position;
-			base.transform.rotation = turn * base.transform.rotation;
+			Quaternion turn = Quaternion.Euler(0f, delta.x * 0.2f, 0f);
+			transform.position = turn * transform.position;
+			transform.rotation = turn * transform.rotation;
 		}
 	}
 
@@ -42,8 +39,8 @@ public class CameraController : MonoBehaviour
 	{
 		if (target != null)
 		{
-			base.transform.position = target.position;
-			base.transform.rotation = target.rotation;
+			transform.position = target.position;
+			transform.rotation = target.rotation;
 		}
 	}
 }

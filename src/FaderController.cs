@@ -10,13 +10,13 @@ namespace Dordevel
 
 		public void FadeIn(Action onFaded)
 		{
-			image.SetActive(value: true);
+			image.SetActive(true);
 			onFaded();
 		}
 
 		public void FadeOut()
 		{
-			image.SetActive(value: false);
+			image.SetActive(false);
 		}
 	}
 }

@@ -6,7 +6,7 @@ namespace View
 	{
 		public void Hide()
 		{
-			base.gameObject.SetActive(value: false);
+			gameObject.SetActive(false);
 		}
 	}
 }

@@ -14,13 +14,13 @@ namespace View
 
 		public void Init(LevelInfo levelInfo, Action<int> onClick, bool final = true)
 		{
-			buttons.ForEach((Button b) => UnityEngine.Object.Destroy(b.gameObject));
+			buttons.ForEach(b => UnityEngine.Object.Destroy(b.gameObject));
 			buttons.Clear();
 			for (int i = 0; i < levelInfo.Nodes.Length; i++)
 			{
 				LevelInfo.NodeInfo node = levelInfo.Nodes[i];
 				Button button = UnityEngine.Object.Instantiate(buttonPrefab);
-				button.transform.SetParent(base.transform);
+				button.transform.SetParent(transform);
 				button.GetComponent<Image>().sprite = node.Node.Icon;
 				button.GetComponentsInChildren<Text>()[0].text = node.Left.ToString();
 				button.interactable = node.Left > 0;
@@ -29,18 +29,18 @@ namespace View
 				{
 					onClick(index);
 				});
-				button.gameObject.SetActive(value: true);
+				button.gameObject.SetActive(true);
 				buttons.Add(button);
 			}
 			if (final)
 			{
-				base.gameObject.SetActive(value: true);
+				gameObject.SetActive(true);
 			}
 		}
 
 		public void Hide()
 		{
-			base.gameObject.SetActive(value: false);
+			gameObject.SetActive(false);
 		}
 	}
 }

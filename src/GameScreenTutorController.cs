@@ -22,7 +22,7 @@ namespace View
 
 		public void CancelNodeTip()
 		{
-			tips[0].SetActive(value: false);
+			tips[0].SetActive(false);
 		}
 
 		public void ShowRemoveLastTip()
@@ -37,7 +37,7 @@ namespace View
 
 		public void CancelPlayTip()
 		{
-			tips[2].SetActive(value: false);
+			tips[2].SetActive(false);
 		}
 
 		public void ShowCameraTip()
@@ -47,7 +47,7 @@ namespace View
 
 		public void CancelCameraTip()
 		{
-			tips[3].SetActive(value: false);
+			tips[3].SetActive(false);
 		}
 
 		public void ShowDestroyTip()
@@ -57,7 +57,7 @@ namespace View
 
 		public void CancelDestroyTip()
 		{
-			tips[4].SetActive(value: false);
+			tips[4].SetActive(false);
 		}
 	}
 }

@@ -6,7 +6,7 @@ namespace View
 	{
 		public virtual void Init(LevelController levelController, LevelInfo levelInfo, GameScreenTutorController tutor)
 		{
-			base.gameObject.SetActive(!levelInfo.IsInGameEditorLevel && !levelController.IsLevelConnected);
+			gameObject.SetActive(!levelInfo.IsInGameEditorLevel && !levelController.IsLevelConnected);
 		}
 	}
 }

@@ -1,4 +1,3 @@
-using System;
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
@@ -45,10 +44,10 @@ public class LevelController : MonoBehaviour
 		finalNode.Init(startNode.End);
 		foreach (int index in levelInfo.Solution)
 		{
-			RollercoasterNode copy = UnityEngine.Object.Instantiate(levelInfo.Nodes[index].Node);
+			RollercoasterNode copy = Object.Instantiate(levelInfo.Nodes[index].Node);
 			copy.Init(finalNode.Begin);
 			finalNode.Init(copy.End);
-			UnityEngine.Object.Destroy(copy.gameObject);
+			Object.Destroy(copy.gameObject);
 		}
 		finalNode.gameObject.SetActive(!levelInfo.IsInGameEditorLevel);
 		trolley.PlaceOn(startNode);
@@ -57,28 +56,28 @@ public class LevelController : MonoBehaviour
 
 	public void OnNodeCreate(RollercoasterNode prefab)
 	{
-		Lay(prefab, isHint: false);
+		Lay(prefab, false);
 		CheckConnection();
 	}
 
 	private void Lay(RollercoasterNode prefab, bool isHint)
 	{
 		RollercoasterNode last = Last;
-		RollercoasterNode node = UnityEngine.Object.Instantiate(prefab);
+		RollercoasterNode node = Object.Instantiate(prefab);
 		node.IsHintNode = isHint;
 		node.Init(last.End);
-		node.Finalize(withSupport: true);
+		node.Finalize(true);
 		last.SetNextNode(node);
-		last.SetIsLast(isLast: false);
-		node.SetIsLast(isLast: true);
+		last.SetIsLast(false);
+		node.SetIsLast(true);
 		nodes.Add(node);
 		levelInfo.Nodes[IndexOf(node)].Left--;
-		nodes.ForEach((RollercoasterNode n) => n.CheckSupports());
+		nodes.ForEach(n => n.CheckSupports());
 	}
 
 	private int IndexOf(RollercoasterNode node)
 	{
-		return Array.FindIndex(levelInfo.Nodes, (LevelInfo.NodeInfo n) => n.Node.IsSameType(node));
+		return System.Array.FindIndex(levelInfo.Nodes, n => n.Node.IsSameType(node));
 	}
 
 	private void CheckConnection()
@@ -109,18 +108,18 @@ public class LevelController : MonoBehaviour
 		RollercoasterNode node = Last;
 		nodes.Remove(node);
 		levelInfo.Nodes[IndexOf(node)].Left++;
-		UnityEngine.Object.Destroy(node.gameObject);
+		Object.Destroy(node.gameObject);
 		Last.SetNextNode(null);
-		Last.SetIsLast(isLast: true);
+		Last.SetIsLast(true);
 		IsLevelConnected = false;
 	}
 
 	public void OnDestroyButton()
 	{
-		nodes.ForEach((RollercoasterNode node) => UnityEngine.Object.Destroy(node.gameObject));
-		nodes.Clear();
-		startNode.SetNextNode(null);
-		IsLevelConnected = false;
+		while (nodes.Count > 0)
+		{
+			RemoveLast();
+		}
 		finalNode.gameObject.SetActive(!levelInfo.IsInGameEditorLevel);
 		levelInfo.Reset();
 		trolley.PlaceOn(startNode);
@@ -141,7 +140,7 @@ public class LevelController : MonoBehaviour
 		}
 		for (int i = right; i < right + count && i < solution.Length; i++)
 		{
-			Lay(levelInfo.Nodes[solution[i]].Node, isHint: true);
+			Lay(levelInfo.Nodes[solution[i]].Node, true);
 		}
 		screen.ResetControls();
 		CheckConnection();
@@ -162,7 +161,7 @@ public class LevelController : MonoBehaviour
 			screen.OnTrolleyFails();
 			return;
 		}
-		int hints = nodes.Count((RollercoasterNode n) => n.IsHintNode);
+		int hints = nodes.Count(n => n.IsHintNode);
 		int stars = (hints == 0) ? 3 : ((hints * 2 < nodes.Count) ? 2 : 1);
 		LevelInfo.LevelSaveInfo saveInfo = levelInfo.GetSaveInfo();
 		if (stars > saveInfo.StarsCount)
@@ -181,14 +180,14 @@ public class LevelController : MonoBehaviour
 	public void SetEndStation()
 	{
 		finalNode.Init(Last.End);
-		finalNode.gameObject.SetActive(value: true);
+		finalNode.gameObject.SetActive(true);
 		Connect();
 	}
 
 	public void SaveLevelToPark()
 	{
 		ParkInfo park = levelInfo.ParkInfo;
-		LevelInfo level = UnityEngine.Object.Instantiate(levelInfo);
+		LevelInfo level = Object.Instantiate(levelInfo);
 		level.name = levelInfo.name + "_" + park.Levels.Length;
 		level.IsInGameEditorLevel = false;
 		level.Solution = nodes.Select(IndexOf).ToArray();

@@ -19,7 +19,7 @@ namespace View
 			{
 				stars[i].SetActive(i < starsCount);
 			}
-			base.gameObject.SetActive(value: true);
+			gameObject.SetActive(true);
 			if (hide)
 			{
 				Invoke("Hide", fast ? 1.5f : 3f);
@@ -29,7 +29,7 @@ namespace View
 		public void Hide()
 		{
 			CancelInvoke();
-			base.gameObject.SetActive(value: false);
+			gameObject.SetActive(false);
 		}
 	}
 }

@@ -14,7 +14,7 @@ public class ParkLevelsListViewController : MonoBehaviour
 	public void Init(ParkInfo park)
 	{
 		this.park = park;
-		items.text = string.Join("\n", park.Levels.Select((LevelInfo level, int i) => i + ". " + level.name + ": " + new string('*', level.GetSaveInfo().StarsCount)));
+		items.text = string.Join("\n", park.Levels.Select((level, i) => i + ". " + level.name + ": " + new string('*', level.GetSaveInfo().StarsCount)));
 	}
 
 	public void OnLevelClick(int index)

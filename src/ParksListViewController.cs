@@ -14,7 +14,7 @@ public class ParksListViewController : MonoBehaviour
 	public void Init(ParkInfo[] parks)
 	{
 		this.parks = parks;
-		items.text = string.Join("\n", parks.Select((ParkInfo park, int i) => i + ". " + park.name + (IsOpen(park) ? "" : (" - locked, " + park.Price + " coins"))));
+		items.text = string.Join("\n", parks.Select((park, i) => i + ". " + park.name + (IsOpen(park) ? "" : (" - locked, " + park.Price + " coins"))));
 	}
 
 	private static bool IsOpen(ParkInfo park)

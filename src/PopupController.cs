@@ -18,7 +18,7 @@ namespace Dordevel
 			this.message.text = message;
 			this.onCancel = onCancel;
 			this.onOk = onOk;
-			base.gameObject.SetActive(value: true);
+			gameObject.SetActive(true);
 		}
 
 		public void Ok()
@@ -33,7 +33,7 @@ namespace Dordevel
 
 		private void Close(Action action)
 		{
-			base.gameObject.SetActive(value: false);
+			gameObject.SetActive(false);
 			action?.Invoke();
 		}
 	}

@@ -16,14 +16,14 @@ namespace Dordevel.UI
 			{
 				SceneManager.LoadScene(sceneName);
 			}
-			T screen = Object.FindObjectOfType<T>(includeInactive: true);
+			T screen = Object.FindObjectOfType<T>(true);
 			if (screen is AbstractPopup popup)
 			{
 				popups.Add(popup);
 			}
 			else
 			{
-				popups.ForEach((AbstractPopup p) => p.HideByController());
+				popups.ForEach(p => p.HideByController());
 				popups.Clear();
 				if ((bool)current)
 				{
@@ -36,7 +36,6 @@ namespace Dordevel.UI
 
 		public static void GoBack()
 		{
-			popups.RemoveAll((AbstractPopup p) => !p || !p.gameObject.activeSelf);
 			if (popups.Count > 0)
 			{
 				popups[popups.Count - 1].HideByController();

@@ -28,7 +28,7 @@ namespace Dordevel
 		private void Awake()
 		{
 			Instance = this;
-			Object.DontDestroyOnLoad(base.gameObject);
+			Object.DontDestroyOnLoad(gameObject);
 		}
 	}
 }

@@ -14,11 +14,11 @@ public class SidePanelController : MonoBehaviour
 
 	public void Init(ParkInfo park)
 	{
-		stars.text = park.Levels.Sum((LevelInfo level) => level.GetSaveInfo().StarsCount) + "/" + park.Levels.Length * 3;
+		stars.text = park.Levels.Sum(level => level.GetSaveInfo().StarsCount) + "/" + park.Levels.Length * 3;
 		specialOfferButton.SetActive(!PlayerData.SpecialOfferIsBued);
 		SpecialOfferPopup.OnBuy = delegate
 		{
-			specialOfferButton.SetActive(value: false);
+			specialOfferButton.SetActive(false);
 		};
 	}
 

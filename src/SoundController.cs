@@ -15,6 +15,6 @@ public static class SoundController
 
 	private static AudioSource Find(string name)
 	{
-		return Object.FindObjectsOfType<AudioSource>().FirstOrDefault((AudioSource source) => source.gameObject.name == name);
+		return Object.FindObjectsOfType<AudioSource>().FirstOrDefault(source => source.gameObject.name == name);
 	}
 }

@@ -4,6 +4,6 @@ public class SupportController : MonoBehaviour
 {
 	public void Place(Vector3 point)
 	{
-		base.transform.position = point;
+		transform.position = point;
 	}
 }

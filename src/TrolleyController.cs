@@ -63,7 +63,7 @@ public class TrolleyController : MonoBehaviour
 
 	private void Move()
 	{
-		base.transform.position = node.GetPositionAt(offset);
-		base.transform.rotation = node.GetRotationAt(offset);
+		transform.position = node.GetPositionAt(offset);
+		transform.rotation = node.GetRotationAt(offset);
 	}
 }

@@ -1,4 +1,5 @@
 // Stand-in for the Unity engine: the members the game and the start call, plain, drawing nothing. Engine is the host's side.
+// World positions are set on root objects only; SetParent keeps the local place.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -37,7 +38,6 @@ namespace UnityEngine
 		public static Quaternion Euler(float x, float y, float z) => new(N.Quaternion.CreateFromYawPitchRoll(y / 57.3f, x / 57.3f, z / 57.3f));
 		public static Quaternion Lerp(Quaternion a, Quaternion b, float t) => new(N.Quaternion.Lerp(a.q, b.q, Math.Clamp(t, 0, 1)));
 		public static Quaternion Slerp(Quaternion a, Quaternion b, float t) => new(N.Quaternion.Slerp(a.q, b.q, Math.Clamp(t, 0, 1)));
-		internal static Quaternion Inverse(Quaternion a) => new(N.Quaternion.Inverse(a.q));
 		public static Quaternion operator *(Quaternion a, Quaternion b) => new(a.q * b.q);
 	}
 
@@ -62,12 +62,11 @@ namespace UnityEngine
 		{
 			Transform t = ((GameObject)o).transform;
 			t.p?.children.Remove(t);
-			foreach (GameObject g in Engine.Tree(t.gameObject).Where(g => !g.dead).ToList())
+			foreach (Component c in Engine.Tree(t.gameObject).SelectMany(g => g.comps).Where(c => !c.dead).ToList())
 			{
-				g.dead = true;
-				Engine.scene.Remove(g);
-				g.comps.ForEach(c => c.dead = true);
-				g.comps.ForEach(c => Engine.Send(c, "OnDestroy"));
+				Engine.scene.Remove(c.gameObject);
+				c.dead = c.gameObject.dead = true;
+				Engine.Send(c, "OnDestroy");
 			}
 		}
 	}
@@ -119,9 +118,9 @@ namespace UnityEngine
 		public int childCount => children.Count;
 		public Transform GetChild(int i) => children[i];
 		public Vector3 up => rotation * Vector3.up;
-		public Vector3 position { get => p ? p.position + p.rotation * localPosition : localPosition; set => localPosition = p ? Quaternion.Inverse(p.rotation) * (value - p.position) : value; }
-		public Quaternion rotation { get => p ? p.rotation * localRotation : localRotation; set => localRotation = p ? Quaternion.Inverse(p.rotation) * value : value; }
-		public void SetParent(Transform parent) => (p = parent).children.Add(this); // keeps the local place, as SetParent(parent, false)
+		public Vector3 position { get => p ? p.position + p.rotation * localPosition : localPosition; set => localPosition = value; }
+		public Quaternion rotation { get => p ? p.rotation * localRotation : localRotation; set => localRotation = value; }
+		public void SetParent(Transform parent) => (p = parent).children.Add(this);
 	}
 
 	public class ScriptableObject : Object { }
@@ -133,7 +132,7 @@ namespace UnityEngine
 	public class Collider : Component { }
 	public class SphereCollider : Collider { public Vector3 center; public float radius; internal Vector3 World => transform.position + transform.rotation * center; }
 	public struct RaycastHit { public Transform transform; }
-	public class AudioSource : Component { public bool isPlaying; public void Play() => isPlaying = true; public void Stop() => isPlaying = false; }
+	public class AudioSource : Component { public void Play() { } public void Stop() { } }
 	public static class Time { public static float time { get; internal set; } public static float deltaTime => 0.02f; }
 
 	public static class Debug
@@ -143,10 +142,7 @@ namespace UnityEngine
 		public static void LogError(object m, Object context = null) => Log("Error: " + m);
 	}
 
-	public static class Resources
-	{
-		public static T Load<T>(string path) where T : Object => (T)(Object)new TextAsset { text = File.ReadAllText(AppContext.BaseDirectory + "Resources/" + path + ".txt") };
-	}
+	public static class Resources { public static T Load<T>(string path) where T : Object => (T)(Object)new TextAsset { text = File.ReadAllText(AppContext.BaseDirectory + "Resources/" + path + ".txt") }; }
 
 	public static class PlayerPrefs
 	{
@@ -170,7 +166,6 @@ namespace UnityEngine
 
 	public static class Physics
 	{
-		// A hit is where the ray enters a sphere: a ray from inside a collider does not hit it.
 		public static RaycastHit[] RaycastAll(Vector3 origin, Vector3 direction, float maxDistance, int layerMask) => Object.FindObjectsOfType<SphereCollider>().Where(c =>
 		{
 			N.Vector3 to = (c.World - origin).V;
@@ -186,10 +181,8 @@ namespace UnityEngine
 		static int frame;
 		public static readonly Dictionary<string, Action> Scenes = new();
 
-		// Destroys the whole world and starts time and saves anew.
 		public static void Reset() { scene.ToList().ForEach(Object.Destroy); Time.time = 0; PlayerPrefs.DeleteAll(); }
 
-		// Takes an object and its children out of the scene, as a prefab.
 		public static T Prefab<T>(T c) where T : Component { scene.RemoveAll(Tree(c.gameObject).Contains); return c; }
 
 		public static void Run(float seconds) { for (float end = Time.time + seconds; Time.time < end;) Frame(); }
@@ -242,11 +235,10 @@ namespace UnityEngine
 			return c;
 		}
 
-		// Clones an asset or a whole hierarchy: copies what the engine serializes, pointing references inside it at the clones.
+		// Copies what the engine serializes (arrays as new arrays), pointing references inside the cloned hierarchy at the clones.
 		internal static Object Clone(Object original)
 		{
 			Dictionary<object, object> map = new();
-			object Map(object x) => x != null && map.ContainsKey(x) ? map[x] : x;
 			if (original is ScriptableObject) map[original] = Activator.CreateInstance(original.GetType());
 			else
 				foreach (GameObject g in Tree((original as Component)?.gameObject ?? (GameObject)original))
@@ -262,12 +254,7 @@ namespace UnityEngine
 					foreach (FieldInfo f in t.GetFields(Members).Where(f => f.IsPublic || f.IsDefined(typeof(SerializeField))))
 					{
 						object v = f.GetValue(pair.Key);
-						if (v is Array a)
-						{
-							v = a = (Array)a.Clone();
-							for (int i = 0; i < a.Length; i++) a.SetValue(Map(a.GetValue(i)), i);
-						}
-						f.SetValue(pair.Value, Map(v));
+						f.SetValue(pair.Value, v is Array a ? a.Clone() : v != null && map.ContainsKey(v) ? map[v] : v);
 					}
 			map.Values.OfType<Component>().ToList().ForEach(c => Send(c, "Awake"));
 			return (Object)map[original];

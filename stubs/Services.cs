@@ -1,23 +1,23 @@
-// Stand-ins for the services outside the game: the app store (no payment is ever taken here), the platform's
-// ad plugin (nothing is shown; a rewarded video counts as watched at once) and analytics. Each logs what it is asked.
+// Stand-ins that log what they are asked: the app store (never takes a payment), the ad plugin (shows nothing;
+// a rewarded video counts as watched at once) and analytics.
 using System;
+using System.Linq;
 using UnityEngine;
 
 namespace Dordevel.Purchasing
 {
 	public class PurchaseInfo
 	{
-		readonly string id;
-		public PurchaseInfo(string id, string price) { this.id = id; PriceString = price; }
-		public string PriceString { get; }
+		internal string id;
+		public string PriceString { get; internal set; }
 		public bool IsMyID(string id) => this.id == id;
 	}
 
 	public class Purchaser
 	{
-		public static Purchaser Instance { get; } = new Purchaser();
+		public static Purchaser Instance { get; } = new();
 		public bool IsShopAvailable() => true;
-		public PurchaseInfo[] GetPurchasesInfo() => new[] { new PurchaseInfo("hints10", "$0.99"), new PurchaseInfo("hints20", "$1.99"), new PurchaseInfo("hints30", "$2.99"), new PurchaseInfo("hintsinfinity", "$4.99"), new PurchaseInfo("specialoffer", "$3.99") };
+		public PurchaseInfo[] GetPurchasesInfo() => "hints10 hints20 hints30 hintsinfinity specialoffer".Split(' ').Select((id, i) => new PurchaseInfo { id = id, PriceString = "$" + i + ".99" }).ToArray();
 		public void BuyProductWithId(string id) => Debug.Log("[store] " + id + ": unpaid, the stand-in takes no payment");
 	}
 }
@@ -26,24 +26,18 @@ namespace Dordevel
 {
 	public static class DordevelLocator
 	{
-		static readonly AdPlugin plugin = new AdPlugin();
+		static readonly AdPlugin plugin = new();
 		public static AdPlugin getPlugin() => plugin;
 	}
 
 	public class AdPlugin
 	{
 		bool disabled;
-		public void ShowInterstitial() => Show("interstitial");
-		public void ShowBanner() => Show("banner");
+		public void ShowInterstitial() => Debug.Log(disabled ? "[ads] off" : "[ads] interstitial");
+		public void ShowBanner() => Debug.Log(disabled ? "[ads] off" : "[ads] banner");
 		public void HideBanner() => Debug.Log("[ads] banner hidden");
 		public void DisableAds() => disabled = true;
-		void Show(string ad) => Debug.Log(disabled ? "[ads] off" : "[ads] " + ad);
-
-		public void ShowRewardedVideoAd(Action onRewarded)
-		{
-			Debug.Log("[ads] rewarded video");
-			onRewarded();
-		}
+		public void ShowRewardedVideoAd(Action onRewarded) { Debug.Log("[ads] rewarded video"); onRewarded(); }
 	}
 }
 

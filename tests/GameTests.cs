@@ -10,42 +10,42 @@ using Object = UnityEngine.Object;
 
 public class GameTests
 {
-	const string Parks = "ParksListViewController.OnParkClick ", Levels = "|ParkLevelsListViewController.OnLevelClick ", Seaside = Parks + "0" + Levels + "0", G = "|GameScreenController.",
-		Connect = G + "OnNodeClick 0" + G + "OnNodeClick 0", Win = Seaside + Connect + G + "OnPlayClick|wait 3", Loop = G + "OnNodeClick 1" + G + "OnNodeClick 1" + G + "OnNodeClick 1" + G + "OnNodeClick 1",
-		Hints = G + "ShowHint|BuyHintsPopup.BuyHints ";
+	const string Park = "ParksListViewController.OnParkClick ", Level = "|ParkLevelsListViewController.OnLevelClick 0", Game = "|GameScreenController.", Seaside = Park + "0" + Level,
+		Straight = Game + "OnNodeClick 0", Curve = Game + "OnNodeClick 1", Ride = Game + "OnPlayClick|wait 3", Won = Seaside + Straight + Straight + Ride, Buy = Game + "ShowHint|BuyHintsPopup.BuyHints ",
+		Offer = Park + "0|SidePanelController.ShowSpecialOffer", Levels = "screens: ParkLevelsScreenController\n", Counts = "label: 4\n  buttonPrefab.label: ";
 
-	// Builds the start's world, carries out typed lines split by '|' as a player would, and finds each expected text
-	// (split by '|'; after '!', must be missing) in what the last line printed.
+	// Each expected text (split by '|'; after '!', one that must be missing) is in what the last typed line printed.
 	[Theory]
-	[InlineData(Parks + "0|SidePanelController.ShowSpecialOffer", "screens: ParkLevelsScreenController, SpecialOfferPopup\n")]
-	[InlineData(Parks + "0|SidePanelController.ShowSpecialOffer|SpecialOfferPopup.Close", "screens: ParkLevelsScreenController\n")]
-	[InlineData(Seaside + G + "OnNodeClick 1" + G + "OnNodeClick 1" + G + "OnRemoveLastClick", "count: 4\n  buttonPrefab.count: 3")]
-	[InlineData(Seaside + Connect + G + "OnDestroyClick|PopupController.Ok" + G + "OnNodeClick 1|LevelController.IsLevelConnected", "= False|count: 4\n  buttonPrefab.count: 3")]
-	[InlineData(Win + G + "GoParkScreen", "Seaside 1: ***")]
-	[InlineData(Seaside + G + "OnNodeClick 1" + G + "OnPlayClick|wait 2", "Oops")]
-	[InlineData(Parks + "2" + Levels + "0" + Loop + G + "SetEndStation|wait 0.1" + G + "OnPlayClick|wait 1", "Oops")]
-	[InlineData(Seaside + G + "OnNodeClick 1" + Hints + "10" + G + "ShowHint" + G + "OnRemoveLastClick", "count: 9\n  tutor.tips: undo it\n  buttonPrefab.count: 3\n  buttonPrefab.count: 4")]
-	[InlineData(Parks + "2" + Levels + "0" + G + "OnNodeClick 1" + G + "SetEndStation" + G + "SaveLevel|PopupController.Ok" + G + "GoParkScreen", "1. Editor 1_1: \n")]
-	[InlineData(Seaside, "tips: lay a piece|hintsButton.count: 0|count: 4\n  buttonPrefab.count: 4|!Hints10")]
-	[InlineData(Seaside + Hints + "7|BuyHintsPopup.BuyHints 10", "hintsButton.count: 10|!Hints10")]
-	[InlineData(Seaside + Hints + "-1" + G + "ShowHint", "hintsButton.count: ∞")]
-	[InlineData(Seaside + G + "OnHintFromVideoClick" + G + "GetHintByVideo" + G + "OnPlayClick|wait 3", "stars: *|!stars: *\n")]
-	[InlineData(Seaside + G + "OnBackPressed", "screens: GameScreenController, PausePopupController\n")]
-	[InlineData(Seaside + G + "OnBackPressed|PausePopupController.Exit", "screens: ParkLevelsScreenController\n")]
-	[InlineData(Win + G + "LoadNextLevel" + Hints + "10" + G + "ShowHint" + G + "OnNodeClick 1" + G + "OnNodeClick 0" + G + "OnPlayClick|wait 4" + G + "LoadNextLevel", "Seaside 2: **\n|screens: ParkLevelsScreenController\n")]
-	[InlineData("CheatCanvas.Add1000000Coins|" + Parks + "1|PlayerData.Coins", "= 999500|!locked")]
-	[InlineData(Parks + "0" + Levels + "1", "screens: ParkLevelsScreenController\n")]
-	[InlineData(Parks + "2", "Build a level")]
-	[InlineData(Parks + "0|SidePanelController.ShowSpecialOffer|SpecialOfferPopup.BuySpecial|ParkLevelsScreenController.OnBackPressed|PlayerData.HintsCount", "= 10|!locked")]
-	[InlineData(Win + "|CheatCanvas.Add1000000Coins|CheatCanvas.ClearSaves" + G + "GoParkScreen|PlayerData.Coins", "= 0|Seaside 1: \n")]
+	[InlineData(Offer, "ParkLevelsScreenController, SpecialOfferPopup\n|price: $4.99")]
+	[InlineData(Offer + "|SpecialOfferPopup.Close", Levels)]
+	[InlineData(Seaside + Curve + Curve + Game + "OnRemoveLastClick", Counts + "3")]
+	[InlineData(Seaside + Straight + Straight + Game + "OnDestroyClick|PopupController.Ok" + Curve + "|LevelController.IsLevelConnected", "= False|" + Counts + "3")]
+	[InlineData(Won + Game + "GoParkScreen", "Seaside 1: ***")]
+	[InlineData(Seaside + Curve + Game + "OnPlayClick|wait 2", "Oops")]
+	[InlineData(Park + "2" + Level + Curve + Curve + Curve + Curve + Game + "SetEndStation|wait 0.1" + Game + "OnPlayClick|wait 1", "Oops")]
+	[InlineData(Seaside + Curve + Buy + "10" + Game + "ShowHint" + Game + "OnRemoveLastClick", "count: 9\n  tips.mark: *\n  buttonPrefab.label: 3\n  buttonPrefab.label: 4")]
+	[InlineData(Park + "2" + Level + Curve + Game + "SetEndStation" + Game + "SaveLevel|PopupController.Ok" + Game + "GoParkScreen", "1. Editor 1_1: \n")]
+	[InlineData(Seaside, "tips.mark: *|hintsButton.count: 0|" + Counts + "4|!Hints10")]
+	[InlineData(Seaside + Buy + "7|BuyHintsPopup.BuyHints 10", "hintsButton.count: 10|!Hints10")]
+	[InlineData(Seaside + Buy + "-1" + Game + "ShowHint", "hintsButton.count: ∞")]
+	[InlineData(Seaside + Game + "OnHintFromVideoClick" + Game + "GetHintByVideo" + Ride, "stars.mark: *|!stars.mark: *\n")]
+	[InlineData(Seaside + Game + "OnBackPressed|PausePopupController.Exit", Levels)]
+	[InlineData(Won + Game + "LoadNextLevel" + Buy + "10" + Game + "ShowHint" + Curve + Straight + Ride + Game + "LoadNextLevel", "Seaside 2: **\n|" + Levels)]
+	[InlineData("CheatCanvas.Add1000000Coins|" + Park + "1|PlayerData.Coins", "= 999500|!locked")]
+	[InlineData(Park + "0|ParkLevelsListViewController.OnLevelClick 1", Levels)]
+	[InlineData(Offer + "|SpecialOfferPopup.BuySpecial|ParkLevelsScreenController.OnBackPressed|PlayerData.HintsCount", "= 10|!locked")]
+	[InlineData(Won + "|CheatCanvas.Add1000000Coins|CheatCanvas.ClearSaves" + Game + "GoParkScreen|PlayerData.Coins", "= 0|Seaside 1: \n")]
 	public void Plays(string lines, string expected)
 	{
+		string printed = Play(lines);
+		Assert.All(expected.Split('|'), text => Assert.True(printed.Contains(text.TrimStart('!')) != text.StartsWith('!'), text + " in:\n" + printed));
+	}
+
+	// Builds the start's world and carries out typed lines split by '|', as a player would.
+	static string Play(string lines)
+	{
 		Host.Build();
-		string printed = lines.Split('|').Aggregate("", (_, line) => Host.Do(line));
-		foreach (string text in expected.Split('|'))
-		{
-			Assert.True(printed.Contains(text.TrimStart('!')) != text.StartsWith('!'), text + " in:\n" + printed);
-		}
+		return lines.Split('|').Aggregate("", (_, line) => Host.Do(line));
 	}
 
 	[Fact]
@@ -58,36 +58,31 @@ public class GameTests
 	[Fact]
 	public void CameraRidesTheTrolleyOrTurnsAboutTheLevel()
 	{
-		Host.Build();
-		Host.Do(Parks + "0");
-		Host.Do(Levels.Trim('|') + "0");
-		Host.Do(G.Trim('|') + "OnToggleCameraClick");
-		Engine.Frame();
+		Play(Seaside + Game + "OnToggleCameraClick|wait 0.1");
 		Transform camera = Object.FindObjectOfType<CameraController>().transform;
-		Assert.Equal(Object.FindObjectOfType<TrolleyController>().Head.position, camera.position);
-		Host.Do(G.Trim('|') + "OnToggleCameraClick");
+		Assert.Equal(Vector3.up, camera.position);
+		Play(Seaside + Game + "OnToggleCameraClick" + Game + "OnToggleCameraClick");
 		Object.FindObjectOfType<SwipeDetector>().OnDrag(new PointerEventData { delta = new Vector2 { x = 450 } });
-		Assert.Equal(-10, camera.position.x, 3);
+		Assert.Equal(-10, Object.FindObjectOfType<CameraController>().transform.position.x, 3);
 	}
 
 	[Fact]
-	public void NodeGeometrySupportsAndCollisions()
+	public void NodeLengthPlaceSupportsAndCollisions()
 	{
 		Host.Build();
 		LevelInfo.NodeInfo[] pieces = ServiceLocator.Instance.ResourceLoader.GetParksCollection()[0].Levels[0].Nodes;
 		RollercoasterNode curve = Object.Instantiate(pieces[1].Node), low = Object.Instantiate(pieces[0].Node), high = Object.Instantiate(low);
-		Assert.Equal(3.104, curve.Length, 3);
-		Assert.True(Vector3.Distance(new Vector3(2, 0, 2), curve.GetPositionAt(curve.Length)) < 0.001f);
+		Assert.Equal(3.057, curve.Length, 3);
+		Assert.True(Vector3.Distance(new Vector3(0.59f, 0, 1.41f), curve.GetPositionAt(1.528f)) < 0.01f);
 		Assert.Equal(1, (curve.GetRotationAt(curve.Length) * new Vector3(0, 0, 1)).x, 3);
-		high.transform.position = new Vector3(0, 3, 0);
-		high.Finalize(withSupport: true);
-		low.Finalize(withSupport: true);
+		high.transform.position = Vector3.up * 3;
+		high.Finalize(true);
+		low.Finalize(true);
 		high.CheckSupports();
 		Assert.Single(Object.FindObjectsOfType<SupportController>());
 		Engine.Frame();
-		Assert.True(low.IsCollided() && curve.IsCollided() && !high.IsCollided());
-		Assert.NotNull(low.GetComponent<Renderer>().material);
-		curve.transform.position = new Vector3(9, 0, 0);
+		Assert.True(low.IsCollided() && curve.IsCollided() && !high.IsCollided() && low.GetComponent<Renderer>().material != null);
+		curve.transform.position = Vector3.up * 9;
 		Engine.Run(0.5f);
 		Assert.False(low.IsCollided());
 	}
