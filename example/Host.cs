@@ -28,8 +28,6 @@ public static class Host
 		parks[0].IsFirstPark = parks[0].Levels[0].ShowTutor = parks[1].IsLastPark = parks[2].IsEditorPark = parks[2].Levels[0].IsInGameEditorLevel = true;
 		Engine.Scenes["Level"] = delegate
 		{
-			SphereCollider ground = new GameObject("ground") { tag = "Ground" }.AddComponent<SphereCollider>();
-			(ground.center, ground.radius) = (Vector3.down * 1000, 1000);
 			RollercoasterNode start = Object.Instantiate(pieces[0]), final = Object.Instantiate(pieces[0]);
 			start.transform.position = Vector3.up;
 			start.IsPregeneratedNode = final.IsFinalNode = true;
@@ -41,20 +39,14 @@ public static class Host
 		Set(Fill(new GameObject("services").AddComponent<ServiceLocator>()).ResourceLoader, "parks", parks);
 		GameObject ui = new("ui");
 		Object.DontDestroyOnLoad(ui);
-		foreach (string sound in new[] { "click", "trolley", "fireworks", "level_completed" })
-		{
-			Child(ui, sound).AddComponent<AudioSource>();
-		}
 		foreach (Type type in typeof(CheatCanvas).Assembly.GetTypes().Where(t => t.IsSubclassOf(typeof(AbstractScreen)) && !t.IsAbstract).Append(typeof(CheatCanvas)))
-		{
 			Fill(Child(ui, type.Name).AddComponent(type)).gameObject.SetActive(type == typeof(CheatCanvas));
-		}
 		GameScreenController game = Object.FindObjectOfType<GameScreenController>(true);
 		Set(Get(game, "buyHintsPopup"), "gameController", game);
 		ScreenController.Show<ParksListScreenController>();
 	}
 
-	// A track piece: its waypoints are (turn, x, z) on the plane of its start.
+	// A track piece with waypoints as (turn, x, z).
 	static RollercoasterNode Node(string id, SupportController support, params float[] waypoints)
 	{
 		RollercoasterNode piece = new GameObject(id) { tag = "node", layer = LayerMask.NameToLayer("Node") }.AddComponent<RollercoasterNode>();
@@ -71,8 +63,7 @@ public static class Host
 		return Engine.Prefab(piece);
 	}
 
-	// Fills each empty serialized field with a fresh object, as a scene's author would: a button has its image, icon and label;
-	// a list of objects is five hidden marks; popups and prefabs start hidden.
+	// Fills each empty serialized field with a new object: a button gets its image, icon and label, a list five hidden marks.
 	static T Fill<T>(T component) where T : Component
 	{
 		for (Type type = component.GetType(); type != typeof(MonoBehaviour); type = type.BaseType)
@@ -114,7 +105,7 @@ public static class Host
 
 	static void Set(object target, string field, object value) => target.GetType().GetField(field, Fields).SetValue(target, value);
 
-	// "wait SECONDS" runs frames; "Type.Member numbers" calls a method, or reads a value, of the live object of that type.
+	// "wait SECONDS" runs frames; "Type.Member args" calls a method, or reads a value, of the live object of that type.
 	public static string Do(string line)
 	{
 		string[] words = line.Split(' '), name = words[0].Split('.');
@@ -128,16 +119,15 @@ public static class Host
 			}
 			Type type = typeof(LevelController).Assembly.GetTypes().First(t => t.Name == name[0]);
 			result = type.InvokeMember(name[1], BindingFlags.InvokeMethod | BindingFlags.GetProperty | BindingFlags.GetField | BindingFlags.Public | BindingFlags.Static | BindingFlags.Instance, null,
-				Object.FindObjectsOfType<MonoBehaviour>(true).FirstOrDefault(type.IsInstanceOfType), words.Skip(1).Select(word => (object)int.Parse(word)).ToArray());
+				Object.FindObjectsOfType<MonoBehaviour>(true).FirstOrDefault(type.IsInstanceOfType), words.Skip(1).Select(word => int.TryParse(word, out int number) ? number : (object)word).ToArray());
 		}
 		catch (Exception e)
 		{
-			result = "error: " + (e.InnerException ?? e).Message;
+			result = (e.InnerException ?? e).Message;
 		}
 		return (result == null ? "" : "= " + result + "\n") + State();
 	}
 
-	// The active screens, then the text of every active Text.
 	public static string State() => "screens: " + string.Join(", ", Object.FindObjectsOfType<AbstractScreen>().Select(s => s.GetType().Name))
 		+ string.Concat(Object.FindObjectsOfType<Text>().Where(t => t.text != null).Select(t => "\n  " + t.transform.parent.gameObject.name + "." + t.gameObject.name + ": " + t.text));
 }

@@ -128,19 +128,15 @@ public class LevelController : MonoBehaviour
 
 	public void MakeHint(int count = 1)
 	{
-		int[] solution = levelInfo.Solution;
-		int right = 0;
-		while (right < nodes.Count && right < solution.Length && nodes[right].IsSameType(levelInfo.Nodes[solution[right]].Node))
-		{
-			right++;
-		}
+		RollercoasterNode[] solution = levelInfo.Solution.Select(index => levelInfo.Nodes[index].Node).ToArray();
+		int right = nodes.TakeWhile((node, i) => i < solution.Length && node.IsSameType(solution[i])).Count();
 		while (nodes.Count > right)
 		{
 			RemoveLast();
 		}
-		for (int i = right; i < right + count && i < solution.Length; i++)
+		foreach (RollercoasterNode node in solution.Skip(right).Take(count))
 		{
-			Lay(levelInfo.Nodes[solution[i]].Node, true);
+			Lay(node, true);
 		}
 		screen.ResetControls();
 		CheckConnection();

@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using UnityEngine;
 
 public class LevelInfo : ScriptableObject
@@ -49,14 +50,7 @@ public class LevelInfo : ScriptableObject
 
 	public bool isFirstLevel => ParkInfo.IsFirstPark && ParkInfo.Levels[0] == this;
 
-	public LevelInfo NextLevel
-	{
-		get
-		{
-			int index = Array.IndexOf(ParkInfo.Levels, this) + 1;
-			return (index < ParkInfo.Levels.Length) ? ParkInfo.Levels[index] : null;
-		}
-	}
+	public LevelInfo NextLevel => ParkInfo.Levels.SkipWhile(level => level != this).Skip(1).FirstOrDefault();
 
 	public void Reset()
 	{

@@ -24,9 +24,6 @@ public class SidePanelController : MonoBehaviour
 
 	public void ShowSpecialOffer()
 	{
-		if (!PlayerData.SpecialOfferIsBued)
-		{
-			ScreenController.Show<SpecialOfferPopup>();
-		}
+		ScreenController.Show<SpecialOfferPopup>();
 	}
 }

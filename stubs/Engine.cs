@@ -100,12 +100,22 @@ namespace UnityEngine
 	public class MonoBehaviour : Component
 	{
 		internal bool started;
-		internal List<(string m, float at, float every)> invokes = new();
-		internal List<(IEnumerator r, float at, int frame)> routines = new();
+		internal List<(IEnumerator r, float at, int frame)> invokes = new(), routines = new();
 		public void Invoke(string m, float delay) => InvokeRepeating(m, delay, -1);
-		public void InvokeRepeating(string m, float delay, float rate) => invokes.Add((m, Time.time + delay, rate));
+		public void InvokeRepeating(string m, float delay, float rate) => Engine.Step(invokes, Call(m, delay, rate));
 		public void CancelInvoke() => invokes.Clear();
-		public void StartCoroutine(IEnumerator r) => Engine.Step(this, r);
+		public void StartCoroutine(IEnumerator r) => Engine.Step(routines, r);
+
+		IEnumerator Call(string m, float delay, float rate)
+		{
+			yield return new WaitForSeconds(delay);
+			do
+			{
+				Engine.Send(this, m);
+				yield return new WaitForSeconds(rate);
+			}
+			while (rate >= 0);
+		}
 	}
 
 	public class Transform : Component
@@ -191,27 +201,21 @@ namespace UnityEngine
 		{
 			frame++;
 			Time.time += Time.deltaTime;
-			MonoBehaviour[] active = Object.FindObjectsOfType<MonoBehaviour>();
-			foreach (MonoBehaviour b in active.Where(b => !b.started)) Send(b, "Start").started = true;
-			foreach (MonoBehaviour b in active.Where(b => b)) Send(b, "Update");
-			SphereCollider[] colliders = Object.FindObjectsOfType<SphereCollider>();
-			foreach (SphereCollider a in colliders)
-				foreach (SphereCollider o in colliders.Where(o => o.gameObject != a.gameObject && Vector3.Distance(a.World, o.World) < a.radius + o.radius))
+			var active = Object.FindObjectsOfType<MonoBehaviour>();
+			foreach (var b in active.Where(b => !b.started)) Send(b, "Start").started = true;
+			foreach (var b in active.Where(b => b)) Send(b, "Update");
+			var colliders = Object.FindObjectsOfType<SphereCollider>();
+			foreach (var a in colliders)
+				foreach (var o in colliders.Where(o => o.gameObject != a.gameObject && Vector3.Distance(a.World, o.World) < a.radius + o.radius))
 					a.gameObject.comps.ToList().ForEach(c => Send(c, "OnTriggerStay", o));
-			foreach (MonoBehaviour b in Object.FindObjectsOfType<MonoBehaviour>(true))
-			{
-				foreach (var i in b.invokes.ToList().Where(i => i.at <= Time.time && b && b.invokes.Remove(i)))
-				{
-					if (i.every >= 0) b.invokes.Add((i.m, i.at + i.every, i.every));
-					Send(b, i.m);
-				}
-				foreach (var r in b.routines.ToList().Where(r => r.frame < frame && r.at <= Time.time && b && b.routines.Remove(r))) Step(b, r.r);
-			}
+			foreach (var b in Object.FindObjectsOfType<MonoBehaviour>(true))
+				foreach (var list in new[] { b.invokes, b.routines })
+					foreach (var r in list.ToList().Where(r => r.frame < frame && r.at <= Time.time && b && list.Remove(r))) Step(list, r.r);
 		}
 
-		internal static void Step(MonoBehaviour b, IEnumerator r)
+		internal static void Step(List<(IEnumerator, float, int)> list, IEnumerator r)
 		{
-			if (r.MoveNext()) b.routines.Add((r, Time.time + ((r.Current as WaitForSeconds)?.seconds ?? 0), frame));
+			if (r.MoveNext()) list.Add((r, Time.time + ((r.Current as WaitForSeconds)?.seconds ?? 0), frame));
 		}
 
 		internal static IEnumerable<GameObject> Tree(GameObject g) => g.transform.children.SelectMany(c => Tree(c.gameObject)).Prepend(g);
@@ -226,7 +230,7 @@ namespace UnityEngine
 
 		internal static T Send<T>(T c, string m, params object[] args) where T : Component
 		{
-			for (Type t = c.GetType(); t != typeof(Component); t = t.BaseType)
+			for (var t = c.GetType(); t != typeof(Component); t = t.BaseType)
 				if (t.GetMethods(Members).FirstOrDefault(x => x.Name == m && x.GetParameters().Length == args.Length) is MethodInfo method)
 				{
 					method.Invoke(c, args);

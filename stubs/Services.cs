@@ -33,9 +33,9 @@ namespace Dordevel
 	public class AdPlugin
 	{
 		bool disabled;
-		public void ShowInterstitial() => Debug.Log(disabled ? "[ads] off" : "[ads] interstitial");
-		public void ShowBanner() => Debug.Log(disabled ? "[ads] off" : "[ads] banner");
-		public void HideBanner() => Debug.Log("[ads] banner hidden");
+		public void ShowInterstitial() => Debug.Log("[ads] interstitial" + (disabled ? " off" : ""));
+		public void ShowBanner() => Debug.Log("[ads] banner" + (disabled ? " off" : ""));
+		public void HideBanner() => Debug.Log("[ads] no banner");
 		public void DisableAds() => disabled = true;
 		public void ShowRewardedVideoAd(Action onRewarded) { Debug.Log("[ads] rewarded video"); onRewarded(); }
 	}

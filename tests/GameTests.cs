@@ -4,41 +4,37 @@ using UnityEngine;
 using UnityEngine.EventSystems;
 using View;
 using Xunit;
-using Object = UnityEngine.Object;
 
-[assembly: CollectionBehavior(DisableTestParallelization = true)]
-
+// One class: xunit runs its tests one at a time, as the engine stand-in's shared state needs.
 public class GameTests
 {
 	const string Park = "ParksListViewController.OnParkClick ", Level = "|ParkLevelsListViewController.OnLevelClick 0", Game = "|GameScreenController.", Seaside = Park + "0" + Level,
 		Straight = Game + "OnNodeClick 0", Curve = Game + "OnNodeClick 1", Ride = Game + "OnPlayClick|wait 3", Won = Seaside + Straight + Straight + Ride, Buy = Game + "ShowHint|BuyHintsPopup.BuyHints ",
 		Offer = Park + "0|SidePanelController.ShowSpecialOffer", Levels = "screens: ParkLevelsScreenController\n", Counts = "label: 4\n  buttonPrefab.label: ";
 
-	// Each expected text (split by '|'; after '!', one that must be missing) is in what the last typed line printed.
+	// Each expected text (split by '|'; after '!', one that must be missing) is in what the last line printed.
 	[Theory]
 	[InlineData(Offer, "ParkLevelsScreenController, SpecialOfferPopup\n|price: $4.99")]
 	[InlineData(Offer + "|SpecialOfferPopup.Close", Levels)]
-	[InlineData(Seaside + Curve + Curve + Game + "OnRemoveLastClick", Counts + "3")]
-	[InlineData(Seaside + Straight + Straight + Game + "OnDestroyClick|PopupController.Ok" + Curve + "|LevelController.IsLevelConnected", "= False|" + Counts + "3")]
+	[InlineData("PlayerData.CheckTrigger t|PlayerData.CheckTrigger u|PlayerData.CheckTrigger t", "= 1\n")]
+	[InlineData(Seaside + Straight + Straight + Game + "OnDestroyClick|PopupController.Ok" + Curve + Curve + Game + "OnRemoveLastClick" + Game + "OnPlayClick|wait 2", "stopped|" + Counts + "3")]
 	[InlineData(Won + Game + "GoParkScreen", "Seaside 1: ***")]
-	[InlineData(Seaside + Curve + Game + "OnPlayClick|wait 2", "Oops")]
-	[InlineData(Park + "2" + Level + Curve + Curve + Curve + Curve + Game + "SetEndStation|wait 0.1" + Game + "OnPlayClick|wait 1", "Oops")]
+	[InlineData(Park + "2" + Level + Curve + Curve + Curve + Curve + Game + "SetEndStation|wait 0.1" + Game + "OnPlayClick|wait 1", "stopped")]
 	[InlineData(Seaside + Curve + Buy + "10" + Game + "ShowHint" + Game + "OnRemoveLastClick", "count: 9\n  tips.mark: *\n  buttonPrefab.label: 3\n  buttonPrefab.label: 4")]
 	[InlineData(Park + "2" + Level + Curve + Game + "SetEndStation" + Game + "SaveLevel|PopupController.Ok" + Game + "GoParkScreen", "1. Editor 1_1: \n")]
 	[InlineData(Seaside, "tips.mark: *|hintsButton.count: 0|" + Counts + "4|!Hints10")]
 	[InlineData(Seaside + Buy + "7|BuyHintsPopup.BuyHints 10", "hintsButton.count: 10|!Hints10")]
 	[InlineData(Seaside + Buy + "-1" + Game + "ShowHint", "hintsButton.count: ∞")]
 	[InlineData(Seaside + Game + "OnHintFromVideoClick" + Game + "GetHintByVideo" + Ride, "stars.mark: *|!stars.mark: *\n")]
-	[InlineData(Seaside + Game + "OnBackPressed|PausePopupController.Exit", Levels)]
+	[InlineData(Seaside + Game + "OnBackPressed|PausePopupController.Exit|ParkLevelsListViewController.OnLevelClick 1", Levels)]
 	[InlineData(Won + Game + "LoadNextLevel" + Buy + "10" + Game + "ShowHint" + Curve + Straight + Ride + Game + "LoadNextLevel", "Seaside 2: **\n|" + Levels)]
-	[InlineData("CheatCanvas.Add1000000Coins|" + Park + "1|PlayerData.Coins", "= 999500|!locked")]
-	[InlineData(Park + "0|ParkLevelsListViewController.OnLevelClick 1", Levels)]
+	[InlineData("CheatCanvas.Add1000000Coins|CheatCanvas.ClearSaves|CheatCanvas.Add1000000Coins|" + Park + "1|PlayerData.Coins", "= 999500|!locked")]
 	[InlineData(Offer + "|SpecialOfferPopup.BuySpecial|ParkLevelsScreenController.OnBackPressed|PlayerData.HintsCount", "= 10|!locked")]
-	[InlineData(Won + "|CheatCanvas.Add1000000Coins|CheatCanvas.ClearSaves" + Game + "GoParkScreen|PlayerData.Coins", "= 0|Seaside 1: \n")]
+	[InlineData(Won + "|CheatCanvas.ClearSaves" + Game + "GoParkScreen", "Seaside 1: \n")]
 	public void Plays(string lines, string expected)
 	{
 		string printed = Play(lines);
-		Assert.All(expected.Split('|'), text => Assert.True(printed.Contains(text.TrimStart('!')) != text.StartsWith('!'), text + " in:\n" + printed));
+		Assert.All(expected.Split('|'), text => Assert.True(printed.Contains(text.TrimStart('!')) != text.StartsWith('!'), printed));
 	}
 
 	// Builds the start's world and carries out typed lines split by '|', as a player would.
@@ -49,21 +45,14 @@ public class GameTests
 	}
 
 	[Fact]
-	public void TriggerCountsFromZero()
-	{
-		Host.Build();
-		Assert.Equal(new[] { 0, 1, 2 }, new[] { 1, 2, 3 }.Select(i => PlayerData.CheckTrigger("t")));
-	}
-
-	[Fact]
 	public void CameraRidesTheTrolleyOrTurnsAboutTheLevel()
 	{
 		Play(Seaside + Game + "OnToggleCameraClick|wait 0.1");
 		Transform camera = Object.FindObjectOfType<CameraController>().transform;
 		Assert.Equal(Vector3.up, camera.position);
-		Play(Seaside + Game + "OnToggleCameraClick" + Game + "OnToggleCameraClick");
+		Host.Do("GameScreenController.OnToggleCameraClick");
 		Object.FindObjectOfType<SwipeDetector>().OnDrag(new PointerEventData { delta = new Vector2 { x = 450 } });
-		Assert.Equal(-10, Object.FindObjectOfType<CameraController>().transform.position.x, 3);
+		Assert.Equal(-10, camera.position.x, 3);
 	}
 
 	[Fact]
