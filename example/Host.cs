@@ -15,8 +15,7 @@ public static class Host
 	public static void Build()
 	{
 		Engine.Reset();
-		SupportController support = Engine.Prefab(new GameObject("support").AddComponent<SupportController>());
-		RollercoasterNode[] pieces = { Node("straight", support, 0, 0, 2), Node("curve", support, 45, 0.59f, 1.41f, 90, 2, 2) };
+		RollercoasterNode[] pieces = { Node("straight", 0, 0, 2), Node("curve", 45, 0.59f, 1.41f, 90, 2, 2) };
 		ParkInfo Park(string name, int price, params int[][] solutions)
 		{
 			ParkInfo park = new() { name = name, Price = price, MaxHintsInLevel = 2 };
@@ -28,34 +27,33 @@ public static class Host
 		parks[0].IsFirstPark = parks[0].Levels[0].ShowTutor = parks[1].IsLastPark = parks[2].IsEditorPark = parks[2].Levels[0].IsInGameEditorLevel = true;
 		Engine.Scenes["Level"] = delegate
 		{
-			RollercoasterNode start = Object.Instantiate(pieces[0]), final = Object.Instantiate(pieces[0]);
+			LevelController level = new GameObject("level").AddComponent<LevelController>();
+			RollercoasterNode start = Set(level, "startNode", Object.Instantiate(pieces[0])), final = Set(level, "finalNode", Object.Instantiate(pieces[0]));
 			start.transform.position = Vector3.up;
 			start.IsPregeneratedNode = final.IsFinalNode = true;
-			LevelController level = new GameObject("level").AddComponent<LevelController>();
-			Set(level, "startNode", start);
-			Set(level, "finalNode", final);
-			((Component)Get(Fill(level), "cameraController")).transform.position = new Vector3(0, 10, -10);
+			Fill(level);
 		};
 		Set(Fill(new GameObject("services").AddComponent<ServiceLocator>()).ResourceLoader, "parks", parks);
 		GameObject ui = new("ui");
 		Object.DontDestroyOnLoad(ui);
 		foreach (Type type in typeof(CheatCanvas).Assembly.GetTypes().Where(t => t.IsSubclassOf(typeof(AbstractScreen)) && !t.IsAbstract).Append(typeof(CheatCanvas)))
+		{
 			Fill(Child(ui, type.Name).AddComponent(type)).gameObject.SetActive(type == typeof(CheatCanvas));
+		}
 		GameScreenController game = Object.FindObjectOfType<GameScreenController>(true);
 		Set(Get(game, "buyHintsPopup"), "gameController", game);
 		ScreenController.Show<ParksListScreenController>();
 	}
 
 	// A track piece with waypoints as (turn, x, z).
-	static RollercoasterNode Node(string id, SupportController support, params float[] waypoints)
+	static RollercoasterNode Node(string id, params float[] waypoints)
 	{
-		RollercoasterNode piece = new GameObject(id) { tag = "node", layer = LayerMask.NameToLayer("Node") }.AddComponent<RollercoasterNode>();
-		Set(piece, "SupportPrefab", support);
-		Fill(piece).gameObject.AddComponent<Renderer>();
+		RollercoasterNode piece = Fill(new GameObject(id) { tag = "node", layer = LayerMask.NameToLayer("Node") }.AddComponent<RollercoasterNode>());
+		piece.gameObject.AddComponent<Renderer>();
 		piece.Id = id;
 		for (int i = 0; i < waypoints.Length; i += 3)
 		{
-			Transform point = Child(((Component)Get(piece, "WaypointsParent")).gameObject, "waypoint").transform;
+			Transform point = Child(Get(piece, "WaypointsParent").gameObject, "waypoint").transform;
 			(point.localPosition, point.localRotation) = (new Vector3(waypoints[i + 1], 0, waypoints[i + 2]), Quaternion.Euler(0, waypoints[i], 0));
 		}
 		SphereCollider collider = piece.gameObject.AddComponent<SphereCollider>();
@@ -72,7 +70,7 @@ public static class Host
 			{
 				Type kind = field.FieldType;
 				GameObject child = Child(component.gameObject, field.Name);
-				field.SetValue(component, kind == typeof(GameObject) ? child : kind == typeof(Transform) ? child.transform : kind == typeof(GameObject[]) ? Enumerable.Range(0, 5).Select(i => Mark(child)).ToArray()
+				field.SetValue(component, kind == typeof(GameObject) ? child : kind == typeof(Transform) ? child.transform : kind == typeof(GameObject[]) ? new[] { Mark(child), Mark(child), Mark(child), Mark(child), Mark(child) }
 					: kind.IsSubclassOf(typeof(Component)) ? Fill(child.AddComponent(kind)) : Activator.CreateInstance(kind));
 				if (kind == typeof(Image) || kind == typeof(Button))
 				{
@@ -85,6 +83,7 @@ public static class Host
 		return component;
 	}
 
+	// Popups and prefabs start hidden.
 	static GameObject Child(GameObject parent, string name)
 	{
 		GameObject child = new(name);
@@ -95,39 +94,36 @@ public static class Host
 
 	static GameObject Mark(GameObject parent)
 	{
-		GameObject mark = Child(parent, "mark");
-		mark.AddComponent<Text>().text = "*";
-		mark.SetActive(false);
-		return mark;
+		Text mark = Child(parent, "mark").AddComponent<Text>();
+		mark.text = "*";
+		mark.gameObject.SetActive(false);
+		return mark.gameObject;
 	}
 
-	static object Get(object target, string field) => target.GetType().GetField(field, Fields).GetValue(target);
+	static Component Get(object target, string field) => (Component)target.GetType().GetField(field, Fields).GetValue(target);
 
-	static void Set(object target, string field, object value) => target.GetType().GetField(field, Fields).SetValue(target, value);
+	static T Set<T>(object target, string field, T value)
+	{
+		target.GetType().GetField(field, Fields).SetValue(target, value);
+		return value;
+	}
 
 	// "wait SECONDS" runs frames; "Type.Member args" calls a method, or reads a value, of the live object of that type.
 	public static string Do(string line)
 	{
 		string[] words = line.Split(' '), name = words[0].Split('.');
 		object result = null;
-		try
+		if (name[0] == "wait")
 		{
-			if (name[0] == "wait")
-			{
-				Engine.Run(float.Parse(words[1]));
-				return State();
-			}
+			Engine.Run(float.Parse(words[1]));
+		}
+		else
+		{
 			Type type = typeof(LevelController).Assembly.GetTypes().First(t => t.Name == name[0]);
-			result = type.InvokeMember(name[1], BindingFlags.InvokeMethod | BindingFlags.GetProperty | BindingFlags.GetField | BindingFlags.Public | BindingFlags.Static | BindingFlags.Instance, null,
+			result = type.InvokeMember(name[1], Fields | BindingFlags.Static | BindingFlags.InvokeMethod | BindingFlags.GetProperty | BindingFlags.GetField, null,
 				Object.FindObjectsOfType<MonoBehaviour>(true).FirstOrDefault(type.IsInstanceOfType), words.Skip(1).Select(word => int.TryParse(word, out int number) ? number : (object)word).ToArray());
 		}
-		catch (Exception e)
-		{
-			result = (e.InnerException ?? e).Message;
-		}
-		return (result == null ? "" : "= " + result + "\n") + State();
+		return (result == null ? "" : "= " + result + "\n") + "screens: " + string.Join(", ", Object.FindObjectsOfType<AbstractScreen>().Select(s => s.GetType().Name))
+			+ string.Concat(Object.FindObjectsOfType<Text>().Select(t => "\n  " + t.transform.parent.gameObject.name + "." + t.gameObject.name + ": " + t.text));
 	}
-
-	public static string State() => "screens: " + string.Join(", ", Object.FindObjectsOfType<AbstractScreen>().Select(s => s.GetType().Name))
-		+ string.Concat(Object.FindObjectsOfType<Text>().Where(t => t.text != null).Select(t => "\n  " + t.transform.parent.gameObject.name + "." + t.gameObject.name + ": " + t.text));
 }

@@ -1,12 +1,8 @@
 using System;
 
 Host.Build();
-Console.WriteLine(Host.State());
+Console.WriteLine(Host.Do("wait 0"));
 for (string line; (line = Console.ReadLine()) != null;)
 {
-	if (line.Trim().Length > 0)
-	{
-		Console.WriteLine("> " + line);
-		Console.WriteLine(Host.Do(line));
-	}
+	Console.WriteLine("> " + line + "\n" + Host.Do(line));
 }

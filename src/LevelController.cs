@@ -50,7 +50,7 @@ public class LevelController : MonoBehaviour
 			Object.Destroy(copy.gameObject);
 		}
 		finalNode.gameObject.SetActive(!levelInfo.IsInGameEditorLevel);
-		trolley.PlaceOn(startNode);
+		trolley.Ride(startNode);
 		screen.ConnectWithGameObjects(cameraController, trolley);
 	}
 
@@ -122,7 +122,7 @@ public class LevelController : MonoBehaviour
 		}
 		finalNode.gameObject.SetActive(!levelInfo.IsInGameEditorLevel);
 		levelInfo.Reset();
-		trolley.PlaceOn(startNode);
+		trolley.Ride(startNode);
 		screen.ResetControls();
 	}
 
@@ -145,8 +145,7 @@ public class LevelController : MonoBehaviour
 	public void OnPlay()
 	{
 		SoundController.Play("trolley");
-		trolley.PlaceOn(startNode);
-		trolley.Ride(OnTrolleyStopped);
+		trolley.Ride(startNode, OnTrolleyStopped);
 	}
 
 	private void OnTrolleyStopped(RollercoasterNode node)

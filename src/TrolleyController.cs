@@ -19,18 +19,13 @@ public class TrolleyController : MonoBehaviour
 
 	public Transform Head => head;
 
-	public void PlaceOn(RollercoasterNode node)
+	public void Ride(RollercoasterNode node, Action<RollercoasterNode> onStop = null)
 	{
 		this.node = node;
+		this.onStop = onStop;
 		offset = 0f;
-		onStop = null;
 		isFinished = false;
 		Move();
-	}
-
-	public void Ride(Action<RollercoasterNode> onStop)
-	{
-		this.onStop = onStop;
 	}
 
 	private void Update()

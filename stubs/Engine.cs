@@ -27,7 +27,7 @@ namespace UnityEngine
 		public static Vector3 operator *(Vector3 a, float f) => new(a.V * f);
 		public static Vector3 operator *(Quaternion q, Vector3 v) => new(N.Vector3.Transform(v.V, q.q));
 		public static float Distance(Vector3 a, Vector3 b) => (a - b).magnitude;
-		public static Vector3 Lerp(Vector3 a, Vector3 b, float t) => new(N.Vector3.Lerp(a.V, b.V, Math.Clamp(t, 0, 1)));
+		public static Vector3 Lerp(Vector3 a, Vector3 b, float t) => new(N.Vector3.Lerp(a.V, b.V, t));
 	}
 
 	public struct Quaternion
@@ -36,8 +36,8 @@ namespace UnityEngine
 		Quaternion(N.Quaternion q) => this.q = q;
 		public static Quaternion identity => new(N.Quaternion.Identity);
 		public static Quaternion Euler(float x, float y, float z) => new(N.Quaternion.CreateFromYawPitchRoll(y / 57.3f, x / 57.3f, z / 57.3f));
-		public static Quaternion Lerp(Quaternion a, Quaternion b, float t) => new(N.Quaternion.Lerp(a.q, b.q, Math.Clamp(t, 0, 1)));
-		public static Quaternion Slerp(Quaternion a, Quaternion b, float t) => new(N.Quaternion.Slerp(a.q, b.q, Math.Clamp(t, 0, 1)));
+		public static Quaternion Lerp(Quaternion a, Quaternion b, float t) => new(N.Quaternion.Lerp(a.q, b.q, t));
+		public static Quaternion Slerp(Quaternion a, Quaternion b, float t) => new(N.Quaternion.Slerp(a.q, b.q, t));
 		public static Quaternion operator *(Quaternion a, Quaternion b) => new(a.q * b.q);
 	}
 

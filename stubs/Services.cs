@@ -1,4 +1,4 @@
-// Stand-ins that log what they are asked: the app store (never takes a payment), the ad plugin (shows nothing;
+// Stand-ins that log what they are asked: the app store (it never takes a payment), the ad plugin (it shows nothing;
 // a rewarded video counts as watched at once) and analytics.
 using System;
 using System.Linq;
@@ -18,26 +18,22 @@ namespace Dordevel.Purchasing
 		public static Purchaser Instance { get; } = new();
 		public bool IsShopAvailable() => true;
 		public PurchaseInfo[] GetPurchasesInfo() => "hints10 hints20 hints30 hintsinfinity specialoffer".Split(' ').Select((id, i) => new PurchaseInfo { id = id, PriceString = "$" + i + ".99" }).ToArray();
-		public void BuyProductWithId(string id) => Debug.Log("[store] " + id + ": unpaid, the stand-in takes no payment");
+		public void BuyProductWithId(string id) => Debug.Log("[store] " + id + ": not paid");
 	}
 }
 
 namespace Dordevel
 {
-	public static class DordevelLocator
+	public class DordevelLocator
 	{
-		static readonly AdPlugin plugin = new();
-		public static AdPlugin getPlugin() => plugin;
-	}
-
-	public class AdPlugin
-	{
+		static readonly DordevelLocator plugin = new();
 		bool disabled;
+		public static DordevelLocator getPlugin() => plugin;
 		public void ShowInterstitial() => Debug.Log("[ads] interstitial" + (disabled ? " off" : ""));
 		public void ShowBanner() => Debug.Log("[ads] banner" + (disabled ? " off" : ""));
 		public void HideBanner() => Debug.Log("[ads] no banner");
 		public void DisableAds() => disabled = true;
-		public void ShowRewardedVideoAd(Action onRewarded) { Debug.Log("[ads] rewarded video"); onRewarded(); }
+		public void ShowRewardedVideoAd(Action onRewarded) { Debug.Log("[ads] video"); onRewarded(); }
 	}
 }
 

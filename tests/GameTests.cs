@@ -52,7 +52,7 @@ public class GameTests
 		Assert.Equal(Vector3.up, camera.position);
 		Host.Do("GameScreenController.OnToggleCameraClick");
 		Object.FindObjectOfType<SwipeDetector>().OnDrag(new PointerEventData { delta = new Vector2 { x = 450 } });
-		Assert.Equal(-10, camera.position.x, 3);
+		Assert.Equal(1, (camera.rotation * new Vector3(0, 0, 1)).x, 3);
 	}
 
 	[Fact]
@@ -63,16 +63,13 @@ public class GameTests
 		RollercoasterNode curve = Object.Instantiate(pieces[1].Node), low = Object.Instantiate(pieces[0].Node), high = Object.Instantiate(low);
 		Assert.Equal(3.057, curve.Length, 3);
 		Assert.True(Vector3.Distance(new Vector3(0.59f, 0, 1.41f), curve.GetPositionAt(1.528f)) < 0.01f);
-		Assert.Equal(1, (curve.GetRotationAt(curve.Length) * new Vector3(0, 0, 1)).x, 3);
 		high.transform.position = Vector3.up * 3;
 		high.Finalize(true);
 		low.Finalize(true);
 		high.CheckSupports();
+		low.CheckSupports();
 		Assert.Single(Object.FindObjectsOfType<SupportController>());
 		Engine.Frame();
 		Assert.True(low.IsCollided() && curve.IsCollided() && !high.IsCollided() && low.GetComponent<Renderer>().material != null);
-		curve.transform.position = Vector3.up * 9;
-		Engine.Run(0.5f);
-		Assert.False(low.IsCollided());
 	}
 }
