@@ -12,7 +12,7 @@ namespace Dordevel
 		{
 			if (values == null)
 			{
-				values = Resources.Load<TextAsset>("Localization").text.Split('\n').Select(line => line.Split('=', 2)).Where(pair => pair.Length == 2).ToDictionary(pair => pair[0].Trim(), pair => pair[1].Trim());
+				values = Resources.Load<TextAsset>("Localization").text.Split('\n', System.StringSplitOptions.RemoveEmptyEntries).Select(line => line.Split('=')).ToDictionary(pair => pair[0], pair => pair[1].Trim());
 			}
 			return values.TryGetValue(key, out string value) ? value : key;
 		}

@@ -28,7 +28,6 @@ namespace View
 
 		public void Hide()
 		{
-			CancelInvoke();
 			gameObject.SetActive(false);
 		}
 	}

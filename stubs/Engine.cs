@@ -191,7 +191,7 @@ namespace UnityEngine
 		static int frame;
 		public static readonly Dictionary<string, Action> Scenes = new();
 
-		public static void Reset() { scene.ToList().ForEach(Object.Destroy); Time.time = 0; PlayerPrefs.DeleteAll(); }
+		public static void Reset() { scene.ToList().ForEach(Object.Destroy); PlayerPrefs.DeleteAll(); }
 
 		public static T Prefab<T>(T c) where T : Component { scene.RemoveAll(Tree(c.gameObject).Contains); return c; }
 
@@ -239,7 +239,7 @@ namespace UnityEngine
 			return c;
 		}
 
-		// Copies what the engine serializes (arrays as new arrays), pointing references inside the cloned hierarchy at the clones.
+		// Copies what is serialized (arrays as new arrays); references inside the hierarchy point at the clones.
 		internal static Object Clone(Object original)
 		{
 			Dictionary<object, object> map = new();

@@ -1,5 +1,4 @@
-// Stand-ins that log what they are asked: the app store (it never takes a payment), the ad plugin (it shows nothing;
-// a rewarded video counts as watched at once) and analytics.
+// Stand-ins that log what they are asked: the store (takes no payment), ads (a video counts as watched) and analytics.
 using System;
 using System.Linq;
 using UnityEngine;

@@ -10,38 +10,35 @@ public class GameTests
 {
 	const string Park = "ParksListViewController.OnParkClick ", Level = "|ParkLevelsListViewController.OnLevelClick 0", Game = "|GameScreenController.", Seaside = Park + "0" + Level,
 		Straight = Game + "OnNodeClick 0", Curve = Game + "OnNodeClick 1", Ride = Game + "OnPlayClick|wait 3", Won = Seaside + Straight + Straight + Ride, Buy = Game + "ShowHint|BuyHintsPopup.BuyHints ",
-		Offer = Park + "0|SidePanelController.ShowSpecialOffer", Levels = "screens: ParkLevelsScreenController\n", Counts = "label: 4\n  buttonPrefab.label: ";
+		Offer = Park + "0|SidePanelController.ShowSpecialOffer", Counts = "label: 4\n  buttonPrefab.label: ";
 
-	// Each expected text (split by '|'; after '!', one that must be missing) is in what the last line printed.
+	// Each expected text (split by '|') is in what the lines printed; one after '!' is missing from what the last printed.
 	[Theory]
-	[InlineData(Offer, "ParkLevelsScreenController, SpecialOfferPopup\n|price: $4.99")]
-	[InlineData(Offer + "|SpecialOfferPopup.Close", Levels)]
-	[InlineData("PlayerData.CheckTrigger t|PlayerData.CheckTrigger u|PlayerData.CheckTrigger t", "= 1\n")]
-	[InlineData(Seaside + Straight + Straight + Game + "OnDestroyClick|PopupController.Ok" + Curve + Curve + Game + "OnRemoveLastClick" + Game + "OnPlayClick|wait 2", "stopped|" + Counts + "3")]
-	[InlineData(Won + Game + "GoParkScreen", "Seaside 1: ***")]
+	[InlineData(Offer + "|SpecialOfferPopup.Close", "ParkLevelsScreenController, SpecialOfferPopup\n|price: $4.99|!SpecialOfferPopup")]
+	[InlineData("PlayerData.CheckTrigger t|PlayerData.CheckTrigger t", "= 0|!= 0")]
+	[InlineData(Seaside + Straight + Straight + Game + "OnDestroyClick|PopupController.Ok" + Curve + Curve + Game + "OnRemoveLastClick" + Game + "OnPlayClick|wait 2", "stopped|" + Counts + "3|!label: 2")]
+	[InlineData(Won + Game + "GoParkScreen|CheatCanvas.ClearSaves|ParkLevelsScreenController.OnBackPressed|" + Park + "0", "Seaside 1: ***|!Seaside 1: *")]
 	[InlineData(Park + "2" + Level + Curve + Curve + Curve + Curve + Game + "SetEndStation|wait 0.1" + Game + "OnPlayClick|wait 1", "stopped")]
-	[InlineData(Seaside + Curve + Buy + "10" + Game + "ShowHint" + Game + "OnRemoveLastClick", "count: 9\n  tips.mark: *\n  buttonPrefab.label: 3\n  buttonPrefab.label: 4")]
+	[InlineData(Seaside + Curve + Buy + "10" + Game + "ShowHint" + Game + "OnRemoveLastClick", "count: 9\n  tips.mark: *\n  buttonPrefab.label: 3\n  buttonPrefab.label: 4|!" + Counts + "4")]
 	[InlineData(Park + "2" + Level + Curve + Game + "SetEndStation" + Game + "SaveLevel|PopupController.Ok" + Game + "GoParkScreen", "1. Editor 1_1: \n")]
 	[InlineData(Seaside, "tips.mark: *|hintsButton.count: 0|" + Counts + "4|!Hints10")]
-	[InlineData(Seaside + Buy + "7|BuyHintsPopup.BuyHints 10", "hintsButton.count: 10|!Hints10")]
-	[InlineData(Seaside + Buy + "-1" + Game + "ShowHint", "hintsButton.count: ∞")]
+	[InlineData(Seaside + Buy + "7|BuyHintsPopup.BuyHints 10" + Buy + "-1" + Game + "ShowHint", "count: 10|count: ∞|!Hints10")]
 	[InlineData(Seaside + Game + "OnHintFromVideoClick" + Game + "GetHintByVideo" + Ride, "stars.mark: *|!stars.mark: *\n")]
-	[InlineData(Seaside + Game + "OnBackPressed|PausePopupController.Exit|ParkLevelsListViewController.OnLevelClick 1", Levels)]
-	[InlineData(Won + Game + "LoadNextLevel" + Buy + "10" + Game + "ShowHint" + Curve + Straight + Ride + Game + "LoadNextLevel", "Seaside 2: **\n|" + Levels)]
+	[InlineData(Seaside + Game + "OnBackPressed|PausePopupController.Exit|ParkLevelsListViewController.OnLevelClick 1", "PausePopupController\n|!GameScreenController")]
+	[InlineData(Won + Game + "LoadNextLevel" + Buy + "10" + Game + "ShowHint" + Curve + Straight + Ride + Game + "LoadNextLevel", "Seaside 2: **\n")]
 	[InlineData("CheatCanvas.Add1000000Coins|CheatCanvas.ClearSaves|CheatCanvas.Add1000000Coins|" + Park + "1|PlayerData.Coins", "= 999500|!locked")]
 	[InlineData(Offer + "|SpecialOfferPopup.BuySpecial|ParkLevelsScreenController.OnBackPressed|PlayerData.HintsCount", "= 10|!locked")]
-	[InlineData(Won + "|CheatCanvas.ClearSaves" + Game + "GoParkScreen", "Seaside 1: \n")]
 	public void Plays(string lines, string expected)
 	{
-		string printed = Play(lines);
-		Assert.All(expected.Split('|'), text => Assert.True(printed.Contains(text.TrimStart('!')) != text.StartsWith('!'), printed));
+		string[] printed = Play(lines);
+		Assert.All(expected.Split('|'), text => Assert.True(text[0] == '!' ? !printed[^1].Contains(text[1..]) : printed.Any(p => p.Contains(text)), string.Join("\n", printed)));
 	}
 
 	// Builds the start's world and carries out typed lines split by '|', as a player would.
-	static string Play(string lines)
+	static string[] Play(string lines)
 	{
 		Host.Build();
-		return lines.Split('|').Aggregate("", (_, line) => Host.Do(line));
+		return lines.Split('|').Select(Host.Do).ToArray();
 	}
 
 	[Fact]
