@@ -45,7 +45,6 @@ public static class Host
 		ScreenController.Show<ParksListScreenController>();
 	}
 
-	// A track piece with waypoints as (turn, x, z).
 	static RollercoasterNode Node(string id, params float[] waypoints)
 	{
 		RollercoasterNode piece = Fill(new GameObject(id) { tag = "node", layer = LayerMask.NameToLayer("Node") }.AddComponent<RollercoasterNode>());
@@ -61,7 +60,8 @@ public static class Host
 		return Engine.Prefab(piece);
 	}
 
-	// Fills each empty serialized field with a new object: a button gets its image, icon and label, a list five hidden marks.
+	// Fills empty serialized fields with new objects: a button gets an image, icon and label; a list, five hidden marks;
+	// popups and prefabs start hidden.
 	static T Fill<T>(T component) where T : Component
 	{
 		for (Type type = component.GetType(); type != typeof(MonoBehaviour); type = type.BaseType)
@@ -83,7 +83,6 @@ public static class Host
 		return component;
 	}
 
-	// Popups and prefabs start hidden.
 	static GameObject Child(GameObject parent, string name)
 	{
 		GameObject child = new(name);

@@ -1,4 +1,3 @@
-using System;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
@@ -12,14 +11,14 @@ namespace View
 
 		private readonly List<Button> buttons = new List<Button>();
 
-		public void Init(LevelInfo levelInfo, Action<int> onClick, bool final = true)
+		public void Init(LevelInfo levelInfo, System.Action<int> onClick, bool final = true)
 		{
-			buttons.ForEach(b => UnityEngine.Object.Destroy(b.gameObject));
+			buttons.ForEach(b => Object.Destroy(b.gameObject));
 			buttons.Clear();
 			for (int i = 0; i < levelInfo.Nodes.Length; i++)
 			{
 				LevelInfo.NodeInfo node = levelInfo.Nodes[i];
-				Button button = UnityEngine.Object.Instantiate(buttonPrefab);
+				Button button = Object.Instantiate(buttonPrefab);
 				button.transform.SetParent(transform);
 				button.GetComponent<Image>().sprite = node.Node.Icon;
 				button.GetComponentsInChildren<Text>()[0].text = node.Left.ToString();

@@ -5,7 +5,7 @@ using UnityEngine.EventSystems;
 using View;
 using Xunit;
 
-// One class: xunit runs its tests one at a time, as the engine stand-in's shared state needs.
+// One class, so xunit runs the tests one at a time: the engine stand-in is shared.
 public class GameTests
 {
 	const string Park = "ParksListViewController.OnParkClick ", Level = "|ParkLevelsListViewController.OnLevelClick 0", Game = "|GameScreenController.", Seaside = Park + "0" + Level,
@@ -34,7 +34,6 @@ public class GameTests
 		Assert.All(expected.Split('|'), text => Assert.True(text[0] == '!' ? !printed[^1].Contains(text[1..]) : printed.Any(p => p.Contains(text)), string.Join("\n", printed)));
 	}
 
-	// Builds the start's world and carries out typed lines split by '|', as a player would.
 	static string[] Play(string lines)
 	{
 		Host.Build();
@@ -56,7 +55,7 @@ public class GameTests
 	public void NodeLengthPlaceSupportsAndCollisions()
 	{
 		Host.Build();
-		LevelInfo.NodeInfo[] pieces = ServiceLocator.Instance.ResourceLoader.GetParksCollection()[0].Levels[0].Nodes;
+		var pieces = ServiceLocator.Instance.ResourceLoader.GetParksCollection()[0].Levels[0].Nodes;
 		RollercoasterNode curve = Object.Instantiate(pieces[1].Node), low = Object.Instantiate(pieces[0].Node), high = Object.Instantiate(low);
 		Assert.Equal(3.057, curve.Length, 3);
 		Assert.True(Vector3.Distance(new Vector3(0.59f, 0, 1.41f), curve.GetPositionAt(1.528f)) < 0.01f);
