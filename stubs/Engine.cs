@@ -1,5 +1,5 @@
-// Stand-in for the Unity engine: the members the game and the start call, plain, drawing nothing. Engine is the host's side.
-// World positions are set on root objects only; SetParent keeps the local place.
+// Stand-in for the Unity engine: the members the game and the start call, drawing nothing. Engine is the host's side.
+// Only root objects are moved in world space; SetParent keeps the local place.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -239,7 +239,6 @@ namespace UnityEngine
 			return c;
 		}
 
-		// Copies what is serialized (arrays as new arrays); references inside the hierarchy point at the clones.
 		internal static Object Clone(Object original)
 		{
 			Dictionary<object, object> map = new();

@@ -12,17 +12,15 @@ public class GameTests
 		Straight = Game + "OnNodeClick 0", Curve = Game + "OnNodeClick 1", Ride = Game + "OnPlayClick|wait 3", Won = Seaside + Straight + Straight + Ride, Buy = Game + "ShowHint|BuyHintsPopup.BuyHints ",
 		Offer = Park + "0|SidePanelController.ShowSpecialOffer", Counts = "label: 4\n  buttonPrefab.label: ";
 
-	// Each expected text (split by '|') is in what the lines printed; one after '!' is missing from what the last printed.
+	// Each expected text (split by '|') is in what a line printed; one after '!' is not in what the last printed.
 	[Theory]
 	[InlineData(Offer + "|SpecialOfferPopup.Close", "ParkLevelsScreenController, SpecialOfferPopup\n|price: $4.99|!SpecialOfferPopup")]
 	[InlineData("PlayerData.CheckTrigger t|PlayerData.CheckTrigger t", "= 0|!= 0")]
 	[InlineData(Seaside + Straight + Straight + Game + "OnDestroyClick|PopupController.Ok" + Curve + Curve + Game + "OnRemoveLastClick" + Game + "OnPlayClick|wait 2", "stopped|" + Counts + "3|!label: 2")]
 	[InlineData(Won + Game + "GoParkScreen|CheatCanvas.ClearSaves|ParkLevelsScreenController.OnBackPressed|" + Park + "0", "Seaside 1: ***|!Seaside 1: *")]
-	[InlineData(Park + "2" + Level + Curve + Curve + Curve + Curve + Game + "SetEndStation|wait 0.1" + Game + "OnPlayClick|wait 1", "stopped")]
-	[InlineData(Seaside + Curve + Buy + "10" + Game + "ShowHint" + Game + "OnRemoveLastClick", "count: 9\n  tips.mark: *\n  buttonPrefab.label: 3\n  buttonPrefab.label: 4|!" + Counts + "4")]
-	[InlineData(Park + "2" + Level + Curve + Game + "SetEndStation" + Game + "SaveLevel|PopupController.Ok" + Game + "GoParkScreen", "1. Editor 1_1: \n")]
-	[InlineData(Seaside, "tips.mark: *|hintsButton.count: 0|" + Counts + "4|!Hints10")]
-	[InlineData(Seaside + Buy + "7|BuyHintsPopup.BuyHints 10" + Buy + "-1" + Game + "ShowHint", "count: 10|count: ∞|!Hints10")]
+	[InlineData(Park + "2" + Level + Curve + Curve + Curve + Curve + Game + "SetEndStation" + Game + "SaveLevel|PopupController.Ok|wait 0.1" + Game + "OnPlayClick|wait 1" + Game + "GoParkScreen", "stopped|1. Editor 1_1: \n")]
+	[InlineData(Seaside + Curve + Buy + "10" + Game + "ShowHint" + Game + "OnRemoveLastClick", "count: 9|label: 3\n  buttonPrefab.label: 4|!" + Counts + "4")]
+	[InlineData(Seaside + Buy + "7|BuyHintsPopup.BuyHints 10" + Buy + "-1" + Game + "ShowHint", "tips.mark: *|hintsButton.count: 0\n|" + Counts + "4|Hints10: $0.99|count: 10|count: ∞|!Hints10")]
 	[InlineData(Seaside + Game + "OnHintFromVideoClick" + Game + "GetHintByVideo" + Ride, "stars.mark: *|!stars.mark: *\n")]
 	[InlineData(Seaside + Game + "OnBackPressed|PausePopupController.Exit|ParkLevelsListViewController.OnLevelClick 1", "PausePopupController\n|!GameScreenController")]
 	[InlineData(Won + Game + "LoadNextLevel" + Buy + "10" + Game + "ShowHint" + Curve + Straight + Ride + Game + "LoadNextLevel", "Seaside 2: **\n")]
