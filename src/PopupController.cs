@@ -23,18 +23,14 @@ namespace Dordevel
 
 		public void Ok()
 		{
-			Close(onOk);
+			gameObject.SetActive(false);
+			onOk?.Invoke();
 		}
 
 		public void Cancel()
 		{
-			Close(onCancel);
-		}
-
-		private void Close(Action action)
-		{
 			gameObject.SetActive(false);
-			action?.Invoke();
+			onCancel?.Invoke();
 		}
 	}
 }

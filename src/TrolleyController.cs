@@ -35,20 +35,13 @@ public class TrolleyController : MonoBehaviour
 			return;
 		}
 		offset += speed * Time.deltaTime;
-		while (!isFinished && offset > node.Length)
+		while (offset >= node.Length && node.NextNode != null && !node.NextNode.IsCollided())
 		{
-			RollercoasterNode next = node.NextNode;
-			isFinished = next == null || next.IsCollided();
-			if (isFinished)
-			{
-				offset = node.Length;
-			}
-			else
-			{
-				offset -= node.Length;
-				node = next;
-			}
+			offset -= node.Length;
+			node = node.NextNode;
 		}
+		isFinished = offset >= node.Length;
+		offset = Math.Min(offset, node.Length);
 		Move();
 		if (isFinished)
 		{
