@@ -64,20 +64,17 @@ public static class Host
 	// popups and prefabs start hidden.
 	static T Fill<T>(T component) where T : Component
 	{
-		for (Type type = component.GetType(); type != typeof(MonoBehaviour); type = type.BaseType)
+		foreach (FieldInfo field in component.GetType().GetFields(Fields).Where(f => f.IsDefined(typeof(SerializeField)) && f.GetValue(component) == null && f.FieldType != typeof(ParkInfo[]) && !f.FieldType.IsSubclassOf(typeof(AbstractScreen))))
 		{
-			foreach (FieldInfo field in type.GetFields(Fields | BindingFlags.DeclaredOnly).Where(f => f.IsDefined(typeof(SerializeField)) && f.GetValue(component) == null && f.FieldType != typeof(ParkInfo[]) && !f.FieldType.IsSubclassOf(typeof(AbstractScreen))))
+			Type kind = field.FieldType;
+			GameObject child = Child(component.gameObject, field.Name);
+			field.SetValue(component, kind == typeof(GameObject) ? child : kind == typeof(Transform) ? child.transform : kind == typeof(GameObject[]) ? new[] { Mark(child), Mark(child), Mark(child), Mark(child), Mark(child) }
+				: kind.IsSubclassOf(typeof(Component)) ? Fill(child.AddComponent(kind)) : Activator.CreateInstance(kind));
+			if (kind == typeof(Image) || kind == typeof(Button))
 			{
-				Type kind = field.FieldType;
-				GameObject child = Child(component.gameObject, field.Name);
-				field.SetValue(component, kind == typeof(GameObject) ? child : kind == typeof(Transform) ? child.transform : kind == typeof(GameObject[]) ? new[] { Mark(child), Mark(child), Mark(child), Mark(child), Mark(child) }
-					: kind.IsSubclassOf(typeof(Component)) ? Fill(child.AddComponent(kind)) : Activator.CreateInstance(kind));
-				if (kind == typeof(Image) || kind == typeof(Button))
-				{
-					child.AddComponent(kind == typeof(Image) ? typeof(Button) : typeof(Image));
-					Child(child, "icon").AddComponent<Image>();
-					Child(child, "label").AddComponent<Text>();
-				}
+				child.AddComponent(kind == typeof(Image) ? typeof(Button) : typeof(Image));
+				Child(child, "icon").AddComponent<Image>();
+				Child(child, "label").AddComponent<Text>();
 			}
 		}
 		return component;

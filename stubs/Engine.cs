@@ -186,7 +186,7 @@ namespace UnityEngine
 
 	public static class Engine
 	{
-		const BindingFlags Members = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
+		const BindingFlags Members = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
 		internal static List<GameObject> scene = new();
 		static int frame;
 		public static readonly Dictionary<string, Action> Scenes = new();
@@ -230,12 +230,7 @@ namespace UnityEngine
 
 		internal static T Send<T>(T c, string m, params object[] args) where T : Component
 		{
-			for (var t = c.GetType(); t != typeof(Component); t = t.BaseType)
-				if (t.GetMethods(Members).FirstOrDefault(x => x.Name == m && x.GetParameters().Length == args.Length) is MethodInfo method)
-				{
-					method.Invoke(c, args);
-					break;
-				}
+			c.GetType().GetMethod(m, Members)?.Invoke(c, args);
 			return c;
 		}
 
@@ -253,12 +248,11 @@ namespace UnityEngine
 					g.comps.Skip(1).ToList().ForEach(c => map[c] = Attach(n, c.GetType()));
 				}
 			foreach (var pair in map.ToList())
-				for (Type t = pair.Key.GetType(); t != typeof(Object); t = t.BaseType)
-					foreach (FieldInfo f in t.GetFields(Members).Where(f => f.IsPublic || f.IsDefined(typeof(SerializeField))))
-					{
-						object v = f.GetValue(pair.Key);
-						f.SetValue(pair.Value, v is Array a ? a.Clone() : v != null && map.ContainsKey(v) ? map[v] : v);
-					}
+				foreach (FieldInfo f in pair.Key.GetType().GetFields(Members).Where(f => f.IsPublic || f.IsDefined(typeof(SerializeField))))
+				{
+					object v = f.GetValue(pair.Key);
+					f.SetValue(pair.Value, v is Array a ? a.Clone() : v != null && map.ContainsKey(v) ? map[v] : v);
+				}
 			map.Values.OfType<Component>().ToList().ForEach(c => Send(c, "Awake"));
 			return (Object)map[original];
 		}
