@@ -4,5 +4,6 @@ Host.Build();
 Console.WriteLine(Host.Do("wait 0"));
 for (string line; (line = Console.ReadLine()) != null;)
 {
-	Console.WriteLine("> " + line + "\n" + Host.Do(line));
+	Console.WriteLine("> " + line);
+	Console.WriteLine(Host.Do(line));
 }
