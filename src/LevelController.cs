@@ -120,7 +120,6 @@ public class LevelController : MonoBehaviour
 		{
 			RemoveLast();
 		}
-		finalNode.gameObject.SetActive(!levelInfo.IsInGameEditorLevel);
 		levelInfo.Reset();
 		trolley.Ride(startNode);
 		screen.ResetControls();
