@@ -18,8 +18,8 @@ public static class Host
 		RollercoasterNode[] pieces = { Node("straight", 0, 0, 2), Node("curve", 45, 0.59f, 1.41f, 90, 2, 2) };
 		ParkInfo Park(string name, int price, params int[][] solutions)
 		{
-			ParkInfo park = new() { name = name, Price = price, MaxHintsInLevel = 2 };
-			park.Levels = solutions.Select((solution, i) => new LevelInfo { name = name + " " + (i + 1), SceneName = "Level", Solution = solution, ParkInfo = park, ShowUndoButton = true,
+			ParkInfo park = new() { name = name, Price = price };
+			park.Levels = solutions.Select((solution, i) => new LevelInfo { name = name + " " + (i + 1), SceneName = "Level", Solution = solution, ParkInfo = park,
 				Nodes = pieces.Select(piece => new LevelInfo.NodeInfo { Node = piece, Count = 4 }).ToArray() }).ToArray();
 			return park;
 		}
@@ -40,8 +40,7 @@ public static class Host
 		{
 			Fill(Child(ui, type.Name).AddComponent(type)).gameObject.SetActive(type == typeof(CheatCanvas));
 		}
-		GameScreenController game = Object.FindObjectOfType<GameScreenController>(true);
-		Set(Get(game, "buyHintsPopup"), "gameController", game);
+		Set(Object.FindObjectOfType<BuyHintsPopup>(true), "gameController", Object.FindObjectOfType<GameScreenController>(true));
 		ScreenController.Show<ParksListScreenController>();
 	}
 
@@ -60,15 +59,14 @@ public static class Host
 		return Engine.Prefab(piece);
 	}
 
-	// Fills empty serialized fields with new objects: a button gets an image, icon and label; a list, five hidden marks;
-	// popups and prefabs start hidden.
+	// Fills empty serialized fields with new objects: buttons get an icon and a label, lists five marks.
 	static T Fill<T>(T component) where T : Component
 	{
 		foreach (FieldInfo field in component.GetType().GetFields(Fields).Where(f => f.IsDefined(typeof(SerializeField)) && f.GetValue(component) == null && f.FieldType != typeof(ParkInfo[]) && !f.FieldType.IsSubclassOf(typeof(AbstractScreen))))
 		{
 			Type kind = field.FieldType;
 			GameObject child = Child(component.gameObject, field.Name);
-			field.SetValue(component, kind == typeof(GameObject) ? child : kind == typeof(Transform) ? child.transform : kind == typeof(GameObject[]) ? new[] { Mark(child), Mark(child), Mark(child), Mark(child), Mark(child) }
+			field.SetValue(component, kind == typeof(GameObject) ? child : kind == typeof(Transform) ? child.transform : kind == typeof(GameObject[]) ? Enumerable.Range(0, 5).Select(i => Mark(child)).ToArray()
 				: kind.IsSubclassOf(typeof(Component)) ? Fill(child.AddComponent(kind)) : Activator.CreateInstance(kind));
 			if (kind == typeof(Image) || kind == typeof(Button))
 			{
@@ -80,20 +78,20 @@ public static class Host
 		return component;
 	}
 
+	// Popups, prefabs and marks start hidden.
 	static GameObject Child(GameObject parent, string name)
 	{
 		GameObject child = new(name);
 		child.transform.SetParent(parent.transform);
-		child.SetActive(!name.Contains("opup") && !name.Contains("Prefab"));
+		child.SetActive(!name.Contains("opup") && !name.Contains("Prefab") && name != "mark");
 		return child;
 	}
 
 	static GameObject Mark(GameObject parent)
 	{
-		Text mark = Child(parent, "mark").AddComponent<Text>();
-		mark.text = "*";
-		mark.gameObject.SetActive(false);
-		return mark.gameObject;
+		GameObject mark = Child(parent, "mark");
+		mark.AddComponent<Text>().text = "*";
+		return mark;
 	}
 
 	static Component Get(object target, string field) => (Component)target.GetType().GetField(field, Fields).GetValue(target);

@@ -1,4 +1,4 @@
-using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -9,12 +9,12 @@ namespace View
 		[SerializeField]
 		private Button buttonPrefab;
 
-		private readonly List<Button> buttons = new List<Button>();
-
 		public void Init(LevelInfo levelInfo, System.Action<int> onClick, bool final = true)
 		{
-			buttons.ForEach(b => Object.Destroy(b.gameObject));
-			buttons.Clear();
+			foreach (Button old in GetComponentsInChildren<Button>().Where(b => b != buttonPrefab))
+			{
+				Object.Destroy(old.gameObject);
+			}
 			for (int i = 0; i < levelInfo.Nodes.Length; i++)
 			{
 				LevelInfo.NodeInfo node = levelInfo.Nodes[i];
@@ -29,7 +29,6 @@ namespace View
 					onClick(index);
 				});
 				button.gameObject.SetActive(true);
-				buttons.Add(button);
 			}
 			if (final)
 			{

@@ -16,12 +16,7 @@ public class LevelInfo : ScriptableObject
 
 	public class LevelSaveInfo
 	{
-		private readonly string key;
-
-		public LevelSaveInfo(string key)
-		{
-			this.key = key;
-		}
+		internal string key;
 
 		public int StarsCount
 		{
@@ -62,6 +57,6 @@ public class LevelInfo : ScriptableObject
 
 	public LevelSaveInfo GetSaveInfo()
 	{
-		return new LevelSaveInfo("level_" + name);
+		return new LevelSaveInfo { key = "level_" + name };
 	}
 }

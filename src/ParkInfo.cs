@@ -4,12 +4,7 @@ public class ParkInfo : ScriptableObject
 {
 	public class ParkSaveInfo
 	{
-		private readonly string key;
-
-		public ParkSaveInfo(string key)
-		{
-			this.key = key;
-		}
+		internal string key;
 
 		public bool IsBuyed
 		{
@@ -32,6 +27,6 @@ public class ParkInfo : ScriptableObject
 
 	public ParkSaveInfo GetSaveInfo()
 	{
-		return new ParkSaveInfo("park_" + name);
+		return new ParkSaveInfo { key = "park_" + name };
 	}
 }

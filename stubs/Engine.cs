@@ -1,5 +1,5 @@
 // Stand-in for the Unity engine: the members the game and the start call, drawing nothing. Engine is the host's side.
-// Only root objects are moved in world space; SetParent keeps the local place.
+// Only root objects move in world space; SetParent keeps local places.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -91,7 +91,7 @@ namespace UnityEngine
 
 	public class Component : Object
 	{
-		public GameObject gameObject { get; internal set; }
+		public GameObject gameObject;
 		public Transform transform => gameObject.transform;
 		public T GetComponent<T>() => gameObject.GetComponent<T>();
 		public T[] GetComponentsInChildren<T>() => gameObject.GetComponentsInChildren<T>();

@@ -1,4 +1,4 @@
-// Stand-ins that log what they are asked: the store (takes no payment), ads (a video counts as watched) and analytics.
+// Stand-ins that log calls: the store (takes no payment), ads (a video counts as watched), analytics.
 using System;
 using System.Linq;
 using UnityEngine;

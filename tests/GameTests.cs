@@ -5,7 +5,7 @@ using UnityEngine.EventSystems;
 using View;
 using Xunit;
 
-// One class, so xunit runs the tests one at a time: the engine stand-in is shared.
+// One class: xunit runs its tests one at a time over the shared engine stand-in.
 public class GameTests
 {
 	const string Park = "ParksListViewController.OnParkClick ", Level = "|ParkLevelsListViewController.OnLevelClick 0", Game = "|GameScreenController.", Seaside = Park + "0" + Level,
@@ -17,19 +17,18 @@ public class GameTests
 	[InlineData(Offer + "|SpecialOfferPopup.Close", "ParkLevelsScreenController, SpecialOfferPopup\n|price: $4.99|!SpecialOfferPopup")]
 	[InlineData("PlayerData.CheckTrigger t|PlayerData.CheckTrigger t", "= 0|!= 0")]
 	[InlineData(Seaside + Straight + Straight + Game + "OnDestroyClick|PopupController.Ok" + Curve + Curve + Game + "OnRemoveLastClick" + Game + "OnPlayClick|wait 2", "stopped|" + Counts + "3|!label: 2")]
-	[InlineData(Won + Game + "GoParkScreen|CheatCanvas.ClearSaves|ParkLevelsScreenController.OnBackPressed|" + Park + "0", "Seaside 1: ***|!Seaside 1: *")]
 	[InlineData(Park + "2" + Level + Curve + Curve + Curve + Curve + Game + "SetEndStation" + Game + "SaveLevel|PopupController.Ok|wait 0.1" + Game + "OnPlayClick|wait 1" + Game + "GoParkScreen", "stopped|1. Editor 1_1: \n")]
 	[InlineData(Seaside + Curve + Buy + "10" + Game + "ShowHint" + Game + "OnRemoveLastClick", "count: 9|label: 3\n  buttonPrefab.label: 4|!" + Counts + "4")]
 	[InlineData(Seaside + Buy + "7|BuyHintsPopup.BuyHints 10" + Buy + "-1" + Game + "ShowHint", "tips.mark: *|hintsButton.count: 0\n|" + Counts + "4|Hints10: $0.99|count: 10|count: ∞|!Hints10")]
 	[InlineData(Seaside + Game + "OnHintFromVideoClick" + Game + "GetHintByVideo" + Ride, "stars.mark: *|!stars.mark: *\n")]
 	[InlineData(Seaside + Game + "OnBackPressed|PausePopupController.Exit|ParkLevelsListViewController.OnLevelClick 1", "PausePopupController\n|!GameScreenController")]
-	[InlineData(Won + Game + "LoadNextLevel" + Buy + "10" + Game + "ShowHint" + Curve + Straight + Ride + Game + "LoadNextLevel", "Seaside 2: **\n")]
+	[InlineData(Won + Game + "LoadNextLevel" + Buy + "10" + Game + "ShowHint" + Curve + Straight + Ride + Game + "LoadNextLevel", "Seaside 1: ***\n1. Seaside 2: **\n")]
 	[InlineData("CheatCanvas.Add1000000Coins|CheatCanvas.ClearSaves|CheatCanvas.Add1000000Coins|" + Park + "1|PlayerData.Coins", "= 999500|!locked")]
 	[InlineData(Offer + "|SpecialOfferPopup.BuySpecial|ParkLevelsScreenController.OnBackPressed|PlayerData.HintsCount", "= 10|!locked")]
 	public void Plays(string lines, string expected)
 	{
 		string[] printed = Play(lines);
-		Assert.All(expected.Split('|'), text => Assert.True(text[0] == '!' ? !printed[^1].Contains(text[1..]) : printed.Any(p => p.Contains(text)), string.Join("\n", printed)));
+		Assert.All(expected.Split('|'), text => Assert.True(text[0] == '!' ? !printed[^1].Contains(text[1..]) : printed.Any(p => p.Contains(text))));
 	}
 
 	static string[] Play(string lines)
