@@ -51,7 +51,7 @@ public static class Host
 		piece.Id = id;
 		for (int i = 0; i < waypoints.Length; i += 3)
 		{
-			Transform point = Child(Get(piece, "WaypointsParent").gameObject, "waypoint").transform;
+			Transform point = Child(((Transform)typeof(RollercoasterNode).GetField("WaypointsParent", Fields).GetValue(piece)).gameObject, "waypoint").transform;
 			(point.localPosition, point.localRotation) = (new Vector3(waypoints[i + 1], 0, waypoints[i + 2]), Quaternion.Euler(0, waypoints[i], 0));
 		}
 		SphereCollider collider = piece.gameObject.AddComponent<SphereCollider>();
@@ -93,8 +93,6 @@ public static class Host
 		mark.AddComponent<Text>().text = "*";
 		return mark;
 	}
-
-	static Component Get(object target, string field) => (Component)target.GetType().GetField(field, Fields).GetValue(target);
 
 	static T Set<T>(object target, string field, T value)
 	{

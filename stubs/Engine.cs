@@ -34,7 +34,6 @@ namespace UnityEngine
 	{
 		internal N.Quaternion q;
 		Quaternion(N.Quaternion q) => this.q = q;
-		public static Quaternion identity => new(N.Quaternion.Identity);
 		public static Quaternion Euler(float x, float y, float z) => new(N.Quaternion.CreateFromYawPitchRoll(y / 57.3f, x / 57.3f, z / 57.3f));
 		public static Quaternion Lerp(Quaternion a, Quaternion b, float t) => new(N.Quaternion.Lerp(a.q, b.q, t));
 		public static Quaternion Slerp(Quaternion a, Quaternion b, float t) => new(N.Quaternion.Slerp(a.q, b.q, t));
@@ -121,7 +120,7 @@ namespace UnityEngine
 	public class Transform : Component
 	{
 		public Vector3 localPosition;
-		public Quaternion localRotation = Quaternion.identity;
+		public Quaternion localRotation = Quaternion.Euler(0, 0, 0);
 		internal Transform p;
 		internal List<Transform> children = new();
 		public Transform parent => p;
