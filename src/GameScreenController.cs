@@ -98,6 +98,7 @@ public class GameScreenController : AbstractScreen
 		DordevelLocator.getPlugin().HideBanner();
 		levelInfo = (LevelInfo)args[0];
 		levelInfo.Reset();
+		VideoHintShownCount = 0;
 		ResetControls();
 		levelController = UnityEngine.Object.FindObjectOfType<LevelController>();
 		if (levelController == null)

@@ -149,6 +149,7 @@ public class RollercoasterNode : MonoBehaviour, IRollercoasterNode
 
 	public Quaternion GetRotationAt(float offset)
 	{
+		float length = Length;
 		if (WaypointsParent != null && WaypointsParent.childCount > 0)
 		{
 			float passed = 0f;
@@ -163,7 +164,7 @@ public class RollercoasterNode : MonoBehaviour, IRollercoasterNode
 				passed += segment;
 			}
 		}
-		return Quaternion.Slerp(Begin.rotation, End.rotation, offset / Length);
+		return Quaternion.Slerp(Begin.rotation, End.rotation, offset / length);
 	}
 
 	public void SetNextNode(RollercoasterNode node)

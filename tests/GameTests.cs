@@ -54,6 +54,7 @@ public class GameTests
 		Host.Build();
 		var pieces = ServiceLocator.Instance.ResourceLoader.GetParksCollection()[0].Levels[0].Nodes;
 		RollercoasterNode curve = Object.Instantiate(pieces[1].Node), low = Object.Instantiate(pieces[0].Node), high = Object.Instantiate(low);
+		Assert.Equal(curve.Begin.rotation, curve.GetRotationAt(0));
 		Assert.Equal(3.057, curve.Length, 3);
 		Assert.True(Vector3.Distance(new Vector3(0.59f, 0, 1.41f), curve.GetPositionAt(1.528f)) < 0.01f);
 		high.transform.position = Vector3.up * 3;
