@@ -385,7 +385,7 @@ public class GameScreenController : AbstractScreen
 	public void OnToggleCameraClick()
 	{
 		bool cameraToggled = levelController.OnTogleCamera();
-		Action<Image> action = (cameraToggled ? new Action<Image>(SetButtonHighlighted) : (levelController.IsLevelConnected ? new Action<Image>(SetButtonNormal) : new Action<Image>(SetButtonHiding)));
+		Action<Image> action = cameraToggled ? SetButtonHighlighted : (levelController.IsLevelConnected ? SetButtonNormal : SetButtonHiding);
 		action(cameraButton);
 		SoundController.Play("click");
 		tutor.CancelCameraTip();

@@ -35,7 +35,7 @@ public class ParkLevelsScreenController : AbstractScreen
 			int completedCount = 0;
 			for (int i = 0; i < parkInfo.Levels.Length; i++)
 			{
-				completedCount += ((!parkInfo.Levels[i].GetSaveInfo().IsCompleted) ? 0 : 1);
+				completedCount += (parkInfo.Levels[i].GetSaveInfo().IsCompleted ? 1 : 0);
 			}
 			if (completedCount == parkInfo.Levels.Length && PlayerData.CheckTrigger("FirstTimeAtBuiltPark") == 0)
 			{
@@ -52,7 +52,7 @@ public class ParkLevelsScreenController : AbstractScreen
 			int completedLastCount = 0;
 			for (int j = 0; j < parkInfo.Levels.Length; j++)
 			{
-				completedLastCount += ((!parkInfo.Levels[j].GetSaveInfo().IsCompleted) ? 0 : 1);
+				completedLastCount += (parkInfo.Levels[j].GetSaveInfo().IsCompleted ? 1 : 0);
 			}
 			if (completedLastCount == parkInfo.Levels.Length && PlayerData.CheckTrigger("LastLevelBuilt") == 0)
 			{

@@ -226,8 +226,7 @@ public class RollercoasterNode : MonoBehaviour, IRollercoasterNode
 			return;
 		}
 		Vector3 positionAt = GetPositionAt(Length * 0.5f);
-		GameObject gameObject = Object.Instantiate(SupportPrefab.gameObject);
-		createdSupport = gameObject.GetComponent<SupportController>();
+		createdSupport = Object.Instantiate(SupportPrefab.gameObject).GetComponent<SupportController>();
 		createdSupport.Place(positionAt);
 	}
 
@@ -238,8 +237,7 @@ public class RollercoasterNode : MonoBehaviour, IRollercoasterNode
 		RaycastHit[] hits = Physics.RaycastAll(positionAt, Vector3.down, 100f, mask);
 		for (int i = 0; i < hits.Length; i++)
 		{
-			RaycastHit raycastHit = hits[i];
-			if (raycastHit.transform != base.transform)
+			if (hits[i].transform != base.transform)
 			{
 				return false;
 			}

@@ -17,7 +17,7 @@ public class SpecialOfferPopup : AbstractPopup
 
 	public static Action OnBuy;
 
-	private Purchaser purchaser => Purchaser.Instance as Purchaser;
+	private Purchaser purchaser => Purchaser.Instance;
 
 	public override void Show(params object[] args)
 	{
@@ -56,8 +56,7 @@ public class SpecialOfferPopup : AbstractPopup
 	{
 		Debug.Log("OnBuyedSpecial");
 		PlayerData.HintsCount += 10;
-		ParkInfo[] parksCollection = ServiceLocator.Instance.ResourceLoader.GetParksCollection();
-		foreach (ParkInfo parkInfo in parksCollection)
+		foreach (ParkInfo parkInfo in ServiceLocator.Instance.ResourceLoader.GetParksCollection())
 		{
 			ParkInfo.ParkSaveInfo saveInfo = parkInfo.GetSaveInfo();
 			if (!saveInfo.IsBuyed && parkInfo.Price != -1)
@@ -67,7 +66,7 @@ public class SpecialOfferPopup : AbstractPopup
 		}
 		DordevelLocator.getPlugin().DisableAds();
 		ParksListViewController parksListViewController = UnityEngine.Object.FindObjectOfType<ParksListViewController>();
-		if ((bool)parksListViewController)
+		if (parksListViewController)
 		{
 			parksListViewController.Init(ServiceLocator.Instance.ResourceLoader.GetParksCollection());
 		}
