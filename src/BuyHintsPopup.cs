@@ -30,13 +30,13 @@ public class BuyHintsPopup : MonoBehaviour
 	{
 		this.parkInfo = parkInfo;
 		List<PurchaseInfo> purchasesInfo = Purchaser.Instance.GetPurchasesInfo().ToList();
-		IntiPrice(purchasesInfo, Hints10, "hints10");
-		IntiPrice(purchasesInfo, Hints20, "hints20");
-		IntiPrice(purchasesInfo, Hints30, "hints30");
-		IntiPrice(purchasesInfo, HintsInfinity, "hintsinfinity");
+		InitPrice(purchasesInfo, Hints10, "hints10");
+		InitPrice(purchasesInfo, Hints20, "hints20");
+		InitPrice(purchasesInfo, Hints30, "hints30");
+		InitPrice(purchasesInfo, HintsInfinity, "hintsinfinity");
 	}
 
-	private static void IntiPrice(List<PurchaseInfo> purchases, Text text, string productID)
+	private static void InitPrice(List<PurchaseInfo> purchases, Text text, string productID)
 	{
 		text.text = purchases.Find((PurchaseInfo p) => p.IsMyID(productID)).PriceString;
 	}
@@ -74,14 +74,14 @@ public class BuyHintsPopup : MonoBehaviour
 		}
 	}
 
-	private void BuyHintsProduct(string prodictID)
+	private void BuyHintsProduct(string productID)
 	{
-		Debug.LogFormat("prodictID = {0}", prodictID);
-		Purchaser.Instance.BuyProductWithId(prodictID);
-		OnHintsByued();
+		Debug.LogFormat("productID = {0}", productID);
+		Purchaser.Instance.BuyProductWithId(productID);
+		OnHintsBought();
 	}
 
-	private void OnHintsByued()
+	private void OnHintsBought()
 	{
 		if (countHints != -1)
 		{

@@ -126,7 +126,7 @@ public class GameScreenController : AbstractScreen
 		playButton.gameObject.SetActive(!levelInfo.isFirstLevel);
 	}
 
-	public Vector3 GetTroleleyHeadPoition()
+	public Vector3 GetTrolleyHeadPosition()
 	{
 		return trolley.Head.position;
 	}
@@ -384,7 +384,7 @@ public class GameScreenController : AbstractScreen
 
 	public void OnToggleCameraClick()
 	{
-		bool cameraToggled = levelController.OnTogleCamera();
+		bool cameraToggled = levelController.OnToggleCamera();
 		Action<Image> action = cameraToggled ? SetButtonHighlighted : (levelController.IsLevelConnected ? SetButtonNormal : SetButtonHiding);
 		action(cameraButton);
 		SoundController.Play("click");

@@ -166,7 +166,7 @@ public class LevelController : MonoBehaviour
 		screen.OnSucceed(stars);
 	}
 
-	public bool OnTogleCamera()
+	public bool OnToggleCamera()
 	{
 		return cameraController.Toggle(trolley.Head);
 	}

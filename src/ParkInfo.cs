@@ -6,7 +6,7 @@ public class ParkInfo : ScriptableObject
 	{
 		internal string key;
 
-		public bool IsBuyed
+		public bool IsBought
 		{
 			get => PlayerPrefs.GetInt(key) == 1;
 			set => PlayerPrefs.SetInt(key, value ? 1 : 0);

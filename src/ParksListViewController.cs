@@ -19,7 +19,7 @@ public class ParksListViewController : MonoBehaviour
 
 	private static bool IsOpen(ParkInfo park)
 	{
-		return park.Price == -1 || park.GetSaveInfo().IsBuyed;
+		return park.Price == -1 || park.GetSaveInfo().IsBought;
 	}
 
 	public void OnParkClick(int index)
@@ -32,7 +32,7 @@ public class ParksListViewController : MonoBehaviour
 		else if (PlayerData.Coins >= park.Price)
 		{
 			PlayerData.Coins -= park.Price;
-			park.GetSaveInfo().IsBuyed = true;
+			park.GetSaveInfo().IsBought = true;
 			Init(parks);
 		}
 	}

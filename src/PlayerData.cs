@@ -16,7 +16,7 @@ namespace Dordevel
 			set => PlayerPrefs.SetInt("coins", value);
 		}
 
-		public static bool SpecialOfferIsBued
+		public static bool SpecialOfferIsBought
 		{
 			get => PlayerPrefs.GetInt("special_offer") == 1;
 			set => PlayerPrefs.SetInt("special_offer", value ? 1 : 0);

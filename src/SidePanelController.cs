@@ -15,7 +15,7 @@ public class SidePanelController : MonoBehaviour
 	public void Init(ParkInfo park)
 	{
 		stars.text = park.Levels.Sum(level => level.GetSaveInfo().StarsCount) + "/" + park.Levels.Length * 3;
-		specialOfferButton.SetActive(!PlayerData.SpecialOfferIsBued);
+		specialOfferButton.SetActive(!PlayerData.SpecialOfferIsBought);
 		SpecialOfferPopup.OnBuy = delegate
 		{
 			specialOfferButton.SetActive(false);

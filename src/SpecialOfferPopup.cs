@@ -49,19 +49,19 @@ public class SpecialOfferPopup : AbstractPopup
 	public void BuySpecial()
 	{
 		Purchaser.Instance.BuyProductWithId(ProductId);
-		OnBuyedSpecial();
+		OnSpecialOfferBought();
 	}
 
-	private void OnBuyedSpecial()
+	private void OnSpecialOfferBought()
 	{
-		Debug.Log("OnBuyedSpecial");
+		Debug.Log("OnSpecialOfferBought");
 		PlayerData.HintsCount += 10;
 		foreach (ParkInfo parkInfo in ServiceLocator.Instance.ResourceLoader.GetParksCollection())
 		{
 			ParkInfo.ParkSaveInfo saveInfo = parkInfo.GetSaveInfo();
-			if (!saveInfo.IsBuyed && parkInfo.Price != -1)
+			if (!saveInfo.IsBought && parkInfo.Price != -1)
 			{
-				saveInfo.IsBuyed = true;
+				saveInfo.IsBought = true;
 			}
 		}
 		DordevelLocator.getPlugin().DisableAds();
@@ -70,7 +70,7 @@ public class SpecialOfferPopup : AbstractPopup
 		{
 			parksListViewController.Init(ServiceLocator.Instance.ResourceLoader.GetParksCollection());
 		}
-		PlayerData.SpecialOfferIsBued = true;
+		PlayerData.SpecialOfferIsBought = true;
 		base.gameObject.SetActive(value: false);
 		Debug.LogFormat("OnBuy = {0}", OnBuy);
 		if (OnBuy != null)
