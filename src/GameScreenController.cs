@@ -407,8 +407,8 @@ public class GameScreenController : AbstractScreen
 
 	private void SetButtonHiding(Image button)
 	{
-		button.color = new Color(0.5f, 0.5f, 0.5f, 1f);
-		button.transform.GetChild(0).GetComponent<Image>().color = new Color(0.5f, 0.5f, 0.5f, 1f);
+		button.color = Color.gray;
+		button.transform.GetChild(0).GetComponent<Image>().color = Color.gray;
 		button.sprite = normalButtonSprite;
 	}
 

@@ -45,6 +45,7 @@ namespace UnityEngine
 		public float r, g, b, a;
 		public Color(float r, float g, float b, float a) => (this.r, this.g, this.b, this.a) = (r, g, b, a);
 		public static Color white => new(1, 1, 1, 1);
+		public static Color gray => new(0.5f, 0.5f, 0.5f, 1);
 	}
 
 	public class Object
